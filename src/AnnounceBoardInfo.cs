@@ -1,0 +1,33 @@
+using UnityEngine;
+
+
+using UnityEngine.UI;
+using UGui;
+using Stores;
+public class AnnounceBoardInfo : MonoBehaviour {
+
+    public Image BoardImage;
+
+    private AnnounceTableData _data; 
+
+    public void Refresh( AnnounceTableData data )
+    {
+        _data = data;
+        ManagerBundle.GameBundle.GetSpriteAsync(  data.BannerImage, E_BundleKind.Banner, this.BoardImage);
+    }
+
+    /// <summary>
+    /// Reads the data of the instance passed in, not this one. An empty PanelName does nothing,
+    /// with no sound played.
+    /// </summary>
+    public void onButtonClick(AnnounceBoardInfo data ){
+
+		if( !string.IsNullOrEmpty( data._data.PanelName ) ){
+            UIAudioHelper.Play(eAudioType.Enter);
+			AnnounceTableData.OnOpenPanel( data._data );
+		}
+
+    } 
+
+
+}
