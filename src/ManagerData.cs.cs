@@ -585,14 +585,14 @@ public class TrainingData
     {
         get
         {
-            if (ManagerData.GameData == null)
+            if (!ManagerData.GameData.IsLoaded)
                 return 99;
             return ManagerData.GameData.GetParameterInt("CharacterMaxLevel", 0);
         }
     }
     public static int JoinMaxLevel(eJoinType inJoin)
     {
-        if (ManagerData.GameData == null)
+        if (!ManagerData.GameData.IsLoaded)
             return 99;
         // The parameter key is suffixed with the enum's integer value, for example
         // "CharacterMaxLevel_2".
@@ -602,7 +602,7 @@ public class TrainingData
     {
         get
         {
-            if (ManagerData.GameData == null)
+            if (!ManagerData.GameData.IsLoaded)
                 return 5;
             return ManagerData.GameData.GetParameterInt("SkillMaxLevel", 0);
         }

@@ -138,7 +138,7 @@ namespace UGui
             // be null if the player has none.
             if (!SettleTicket.CanBuy)
             {
-                message = string.Format(LocalizeManager.Instance.GetMessage("Message_TicketCantBuy"), ticket.Name, ticket.PriceName, ticket.NowPrice);
+                message = string.Format(LocalizeManager.Instance.GetMessage("Message_TicketCantBuy"), SettleTicket.Name, SettleTicket.PriceName, ticket == null ? SettleTicket.FirstBuyPrice : ticket.NowPrice);
                 MessageBox.Instance.Show
                 (
                     LocalizeManager.Instance.GetMessage("MessageBox_Title_Infomation"),
@@ -163,7 +163,7 @@ namespace UGui
             int nowPrice = ticket == null ? SettleTicket.FirstBuyPrice : ticket.NowPrice;
 
 
-            message = string.Format(LocalizeManager.Instance.GetMessage("Message_TicketNotEnougth"), ticket.Name, ticket.PriceName, nowPrice);
+            message = string.Format(LocalizeManager.Instance.GetMessage("Message_TicketNotEnougth"), SettleTicket.Name, SettleTicket.PriceName, nowPrice);
             MessageBox.Instance.ShowConfirm
             (
                 LocalizeManager.Instance.GetMessage("MessageBox_Title_Question"),

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace ManagerData
+{
+    public static partial class GameData
+    {
+        private static Dictionary<int, baseTicket> Tickets = new Dictionary<int, baseTicket>();
+
+        private static void LoadTickets()
+        {
+            foreach (JSONObject row in ReadJson("Tables/Ticket").list)
+            {
+                baseTicket ticket = JsonUtility.FromJson<baseTicket>(row.ToString());
+                Tickets[ticket.ID] = ticket;
+            }
+        }
+
+        /// <summary>
+        /// An unknown id gives null.
+        /// </summary>
+        public static baseTicket GetTicket(int inId)
+        {
+            baseTicket ticket;
+            Tickets.TryGetValue(inId, out ticket);
+            return ticket;
+        }
+    }
+}

@@ -1,0 +1,42 @@
+namespace ManagerTempInfo
+{
+    /// <summary>
+    /// What the screens hand on to each other: the battle being played and the chosen event. Other areas add
+    /// their caches in their own part.
+    /// </summary>
+    public static partial class Temp
+    {
+        public static BattleCache NewBattleCache = new BattleCache();
+        public static EventCache EventCache = new EventCache();
+    }
+
+    /// <summary>
+    /// The battle being played.
+    /// </summary>
+    public partial class BattleCache
+    {
+        public int BattleID;
+        public int EventID;
+        public eBattleDifficulty Difficulty;
+        /// <summary>
+        /// The stars the player had before the battle.
+        /// </summary>
+        public bool[] BattleStarArray = new bool[3];
+    }
+
+    /// <summary>
+    /// The chosen event (stage).
+    /// </summary>
+    public partial class EventCache
+    {
+        public int EventID;
+
+        /// <summary>
+        /// Clears the choice.
+        /// </summary>
+        public void Init()
+        {
+            EventID = 0;
+        }
+    }
+}

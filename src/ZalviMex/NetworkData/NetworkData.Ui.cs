@@ -1,0 +1,39 @@
+using System;
+
+namespace ZalviMex.NetworkData
+{
+    /// <summary>
+    /// A request's error: Code 0 is none.
+    /// </summary>
+    public class NetworkError
+    {
+        public int Code;
+
+        public bool IsError
+        {
+            get { return Code != 0; }
+        }
+    }
+
+    /// <summary>
+    /// The answer to a ticket purchase: the ticket as the player now holds it, and the player's currencies.
+    /// </summary>
+    [Serializable]
+    public class ResponseBuyTicket
+    {
+        public int ticket_id;
+        public int ticket_count;
+        public int buy_count;
+        public int coin;
+        public int crystal;
+        public int friend_coin;
+    }
+
+    /// <summary>
+    /// The player's teams: the one in use.
+    /// </summary>
+    public partial class TeamsData
+    {
+        public BattleTeamData CurrentTeam = new BattleTeamData();
+    }
+}
