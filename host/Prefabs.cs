@@ -48,6 +48,17 @@ namespace Host
             }
         }
 
+        /// <summary>Fills the fields deeper than Build goes: every script under root, until no new one appears.</summary>
+        public static void FillAll(GameObject root)
+        {
+            for (int count = 0; count != root.GetComponentsInChildren<MonoBehaviour>(true).Length;)
+            {
+                var all = root.GetComponentsInChildren<MonoBehaviour>(true);
+                count = all.Length;
+                foreach (var c in all) Fill(c);
+            }
+        }
+
         public static GameObject Child(Transform parent, string name)
         {
             var go = new GameObject(name);

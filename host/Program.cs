@@ -130,6 +130,8 @@ namespace Host
             if (text != null && text.enabled) line.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
             var image = go.GetComponent<Image>();
             if (image != null && image.enabled && image.sprite != null) line.Append(" [").Append(image.sprite.name).Append(']');
+            if (image != null && image.enabled && image.color.a < 1f) line.Append(" alpha=").Append(image.color.a.ToString("0.##", CultureInfo.InvariantCulture));
+            if (image != null && image.enabled && image.color.r + image.color.g + image.color.b < 3f) line.Append(" rgb=").Append(image.color.r.ToString("0.##", CultureInfo.InvariantCulture)).Append(',').Append(image.color.g.ToString("0.##", CultureInfo.InvariantCulture)).Append(',').Append(image.color.b.ToString("0.##", CultureInfo.InvariantCulture));
             if (image != null && image.enabled && image.type == Image.Type.Filled) line.Append(" fill=").Append(image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
             var input = go.GetComponent<InputField>();
             if (input != null) line.Append(" input=\"").Append(input.text).Append('"');
@@ -137,6 +139,14 @@ namespace Host
             if (toggle != null) line.Append(toggle.isOn ? " (on)" : " (off)");
             var selectable = go.GetComponent<Selectable>();
             if (selectable != null) line.Append(selectable.IsInteractable() ? " <button>" : " <button off>");
+            var skeleton = go.GetComponent<SkeletonAnimation>();
+            if (skeleton != null && skeleton.valid) line.Append(" anim=").Append(skeleton.AnimationName);
+            var graphic = go.GetComponent<Graphic>();
+            if (graphic != null && !(graphic is Image) && graphic.enabled && graphic.color.a < 1f) line.Append(" alpha=").Append(graphic.color.a.ToString("0.##", CultureInfo.InvariantCulture));
+            var slider = go.GetComponent<Slider>();
+            if (slider != null) line.Append(" value=").Append(slider.value.ToString("0.##", CultureInfo.InvariantCulture));
+            var scroll = go.GetComponent<ScrollRect>();
+            if (scroll != null) line.Append(" scroll=").Append((scroll.vertical ? scroll.verticalNormalizedPosition : scroll.horizontalNormalizedPosition).ToString("0.##", CultureInfo.InvariantCulture));
             var camera = go.GetComponent<Camera>();
             if (camera != null) line.Append(" rect=").Append(camera.rect);
             sb.AppendLine(line.ToString());

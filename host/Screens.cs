@@ -15,6 +15,24 @@ namespace Host
             { "VersionTextUI", VersionText },
             { "CameraAspectRatioController", CameraLetterbox },
             { "MessageBoxHelper", MessageBoxHelperScreen },
+            { "SystemPanel", SystemScreen },
+            { "StaffListPanel", StaffScreen },
+            { "SystemOpenHintPanel", SystemOpenHintScreen },
+            { "FullScreenPanel", FullScreenScreen },
+            { "AnnouncePanel", AnnounceScreen },
+            { "FaceBookShare", ShareScreen },
+            { "AlbumPanel", AlbumScreen },
+            { "BattlePause", BattlePauseScreen },
+            { "BattleVictory", BattleVictoryScreen },
+            { "LittleGame", LittleGameScreen },
+            { "MainGameBasePanel", MainGameBase },
+            { "FriendPetRoomPanel", FriendRoom },
+            { "ShopPanel", ShopScreen },
+            { "GachaPanel", GachaScreen },
+            { "BattleMenu", BattleMenuScreen },
+            { "ActivityBattleChapter", ActivityChapterScreen },
+            { "ActivityBattleRank", ActivityRankScreen },
+            { "PvpTeamPanel", PvpTeamScreen },
         };
 
         /// <summary>A new scene: every object gone, the game started, then the screen made.</summary>
@@ -29,6 +47,12 @@ namespace Host
         public static void StartGame()
         {
             MakeCanvas();
+            RegisterSystemPrefabs();
+            RegisterAlbumPrefabs();
+            RegisterBattlePrefabs();
+            RegisterShopPrefabs();
+            RegisterStagesPrefabs();
+            RegisterBasePrefabs();
             Server.GameServer.Reset();
             ManagerMain.Begin();
         }

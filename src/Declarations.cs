@@ -20,3 +20,5 @@ namespace Config { }
 namespace GridTable { }
 namespace GameFramework { }
 namespace Common { }
+namespace ManagerSound { }
+namespace ObrivelExtensionMethods { }

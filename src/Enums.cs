@@ -76,7 +76,7 @@ public enum E_Feature { None, }
 public enum E_Mold { Impulse, }
 public enum eCharacterSize { Normal, }
 public enum eCreatureType { Undefine, Cat, }
-public enum eLeaderSkill { None, }
+public enum eLeaderSkill { None, AtkUp, }
 public enum E_Skill_Amount { Unit, }
 public enum eSexType { UnDefine, }
 public enum eJoinType { Bronze, }
@@ -85,3 +85,5 @@ public enum E_Property { Physical, }
 public enum E_Specialty { None, }
 public enum eAlbumType { Combo, }
 public enum E_ServerIdx { Local, }
+public enum eLoginType { Device, Facebook, }
+public enum E_Scene { MainGame, MainStoryMap, }

@@ -114,7 +114,7 @@ public class MainBattleStageUI : MonoBehaviour
 
         // Entries are matched to stages by position, so the stage list must be in stage order
         // before the loop.
-        StageEventList = SortHelper.Sort(StageEventList, sort, ESortDirection.Asc);
+        StageEventList = Util.SortHelper.Sort(StageEventList, sort, ESortDirection.Asc);
 
         StageEntryList = this.gameObject.GetComponentsInChildren<StageEntryHandler>(StageEntryPrefab, StageEventList.Count);
 
@@ -194,7 +194,7 @@ public class MainBattleStageUI : MonoBehaviour
             UIHelper.SetActive(CostBisuit, true);
             UIHelper.SetText(BisuitCost, battle.Biscuit + "/" + ManagerSave.Player.PlayerBiscuit);
 
-            if (!ManagerSave.Flags.HasBattleFlag(FocusStage.EventData.ID, eBattleDifficulty.Easy))
+            if (!ManagerSave.Flags.HasBattleFlag(FocusStage.EventData.BattleID, eBattleDifficulty.Easy))
             {
                 UIHelper.SetInteractable(LanuchMainBattleButton, true);
                 UIHelper.SetText(LanuchMainBattleText, LocalizeManager.Instance.GetMessage("MainBattleStageUI_ButtonText_GoMap"));
@@ -214,7 +214,7 @@ public class MainBattleStageUI : MonoBehaviour
                 UIHelper.SetText(BisuitCost, battle.Biscuit + "/" + ManagerSave.Player.PlayerBiscuit);
                 // Only a cleared stage checks biscuits; an uncleared one always sends the player
                 // to the map.
-                if (ManagerSave.Flags.HasBattleFlag(FocusStage.EventData.ID, eBattleDifficulty.Easy))
+                if (ManagerSave.Flags.HasBattleFlag(FocusStage.EventData.BattleID, eBattleDifficulty.Easy))
                 {
                     if (battle.Biscuit > ManagerSave.Player.PlayerBiscuit)
                     {

@@ -222,8 +222,7 @@ public class PetInBase : MonoBehaviour
                 // arrive.
                 if (_value.HasField("reward") && _value["reward"].Count > 0)
                 {
-                    var player = ManagerSave.Player;
-                    var reward = player.UpdateReward(_value["reward"], new LogParam { Event = eTrackerEvent.Friend.ToString(), Action = "WhoComingRward", Label = string.Empty, Value = 0 });
+                    var reward = ManagerSave.Player.UpdateReward(_value["reward"], new LogParam { Event = eTrackerEvent.Friend.ToString(), Action = "WhoComingRward", Label = string.Empty, Value = 0 });
                     string rewardMsg = string.Format(LocalizeManager.Instance.GetMessage("FriendVisit_WhoComingReward"), FriendNameText.text, reward.ToRewardStrings()[0]);
                     MessageBox.ShowMessage(
                         LocalizeManager.Instance.GetMessage("FriendVisit_OmiyageTitle"),

@@ -47,7 +47,7 @@ namespace Tests
             Assert.Equal(new[] { 2, 1 }, hard.Waves[1].Enemys.Select(e => e.ID));
             Assert.Equal("The leader of the pack appears!", hard.Waves[1].LocalizeText.GetMessage());
             Assert.Equal("Old Bridge", GameData.GetNewBattleData(102).Name);
-            Assert.Null(GameData.GetNewBattleData(999));
+            Assert.Equal(0, GameData.GetNewBattleData(999).Id);
         }
 
         [Fact]

@@ -52,6 +52,14 @@ namespace ManagerData
 
             Parameters = ReadJson("Tables/Parameter");
             LoadTickets();
+            LoadAlbum();
+            LoadEvents();
+            LoadStages();
+            LoadItems();
+            LoadShopItems();
+            LoadLotteries();
+            LoadShop();
+            LoadAnnounces();
             IsLoaded = true;
         }
 
@@ -95,13 +103,12 @@ namespace ManagerData
         }
 
         /// <summary>
-        /// An unknown id gives null.
+        /// An unknown id gives an empty battle (Id 0).
         /// </summary>
         public static unitBattle GetNewBattleData(int inId)
         {
             unitBattle battle;
-            NewBattles.TryGetValue(inId, out battle);
-            return battle;
+            return NewBattles.TryGetValue(inId, out battle) ? battle : new unitBattle();
         }
 
         /// <summary>

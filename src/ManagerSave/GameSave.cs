@@ -33,6 +33,9 @@ namespace ManagerSave
             }
 
             SetPlayerData(inJson);
+            SetAlbumData(inJson);
+            SetBaseData(inJson);
+            SetStagesData(inJson);
         }
     }
 }

@@ -42,7 +42,7 @@ namespace UGui
             }
             MaterialChances.text = string.Format(LocalizeManager.Instance.GetMessage("GachaDetailPanel_Material"), gachadata.MaterialChance);
             FragmentChances.text = string.Format(LocalizeManager.Instance.GetMessage("GachaDetailPanel_Fragment"), gachadata.FragmentChances);
-            ItemChances.text = string.Format(LocalizeManager.Instance.GetMessage("GachaDetailPanel_Fragment"), gachadata.ItemChances);
+            ItemChances.text = string.Format(LocalizeManager.Instance.GetMessage("GachaDetailPanel_Item"), gachadata.ItemChances);
 
             MaterialChances.SetActive(gachadata.MaterialChance > 0);
             FragmentChances.SetActive(gachadata.FragmentChances > 0);

@@ -34,7 +34,7 @@ namespace UGui
             UIHelper.SetText(TextCount, string.Format("{0:N0}", GetCount(inParam.Kind)));
         }
 
-        private static int GetCount(E_OwnerKind inKind)
+        public static int GetCount(E_OwnerKind inKind)
         {
             switch (inKind)
             {

@@ -83,6 +83,11 @@ namespace UGui
             inTarget.gameObject.SetActive(inActive);
         }
 
+        public static void SetInteractable(this Selectable inTarget, bool inInteractable)
+        {
+            inTarget.interactable = inInteractable;
+        }
+
         /// <summary>
         /// False once the object is hidden or destroyed.
         /// </summary>

@@ -2,19 +2,20 @@ namespace Util
 {
     using System;
     using SimpleJson;
-    using UnityEngine;
 
     /// <summary>
-    /// Turns the request and answer classes (their fields, as Unity serializes them) into SimpleJson objects and
+    /// Turns the request and answer classes (their public fields, nested classes too) into SimpleJson objects and
     /// back.
     /// </summary>
     public class JsonSerializer
     {
         public static readonly JsonSerializer s_JsonSerializer = new JsonSerializer();
 
+        private static readonly System.Text.Json.JsonSerializerOptions Options = new System.Text.Json.JsonSerializerOptions { IncludeFields = true };
+
         public JsonObject SerializeToJson(object inObject)
         {
-            return (JsonObject)SimpleJson.DeserializeObject(JsonUtility.ToJson(inObject));
+            return (JsonObject)SimpleJson.DeserializeObject(System.Text.Json.JsonSerializer.Serialize(inObject, Options));
         }
 
         /// <summary>
@@ -26,7 +27,7 @@ namespace Util
                 return null;
             try
             {
-                return JsonUtility.FromJson<T>(inJson.ToString());
+                return System.Text.Json.JsonSerializer.Deserialize<T>(inJson.ToString(), Options);
             }
             catch (Exception)
             {

@@ -17,6 +17,11 @@ namespace DG.Tweening
             return DOLocal(target, () => target.localScale, x => target.localScale = x, endValue, duration);
         }
 
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
+        {
+            return DOLocal(target, () => target.position, x => target.position = x, endValue, duration);
+        }
+
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
             return DOLocal(target, () => target.localPosition, x => target.localPosition = x, endValue, duration);

@@ -73,6 +73,13 @@ public class JSONObject
 		}
 	}
 	public int GetIntValue(string name) { JSONObject v = GetField(name); return v == null ? 0 : v.IntNum; }
+	/// <summary>The number down a path of fields; 0 when a field is missing.</summary>
+	public int GetIntValue(params string[] path)
+	{
+		JSONObject v = this;
+		foreach (string name in path) if ((v = v.GetField(name)) == null) return 0;
+		return v.IntNum;
+	}
 	public string GetStrValue(string name)
 	{
 		JSONObject v = GetField(name);

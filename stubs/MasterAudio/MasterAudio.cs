@@ -21,5 +21,8 @@ namespace DarkTonic.MasterAudio
         {
             Played.Add("playlist:" + playlistName);
         }
+
+        /// <summary>Whether the playlists (the music) are muted.</summary>
+        public static bool PlaylistsMuted { get; set; }
     }
 }

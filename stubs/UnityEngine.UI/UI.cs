@@ -363,6 +363,8 @@ namespace UnityEngine.UI
         public float decelerationRate = 0.135f;
         public float scrollSensitivity = 1f;
         public Scrollbar horizontalScrollbar, verticalScrollbar;
+        public enum MovementType { Unrestricted, Elastic, Clamped }
+        public MovementType movementType = MovementType.Elastic;
         public ScrollRectEvent onValueChanged = new ScrollRectEvent();
         [SerializeField] private Vector2 m_Normalized = new Vector2(0, 1);
         public Vector2 velocity { get; set; }
@@ -398,9 +400,14 @@ namespace UnityEngine.UI
         public virtual void OnDrag(PointerEventData eventData)
         {
             var range = Range();
-            normalizedPosition = m_Normalized + new Vector2(horizontal ? -eventData.delta.x / range.x : 0, vertical ? eventData.delta.y / range.y : 0);
+            var p = m_Normalized + new Vector2(horizontal ? -eventData.delta.x / range.x : 0, vertical ? eventData.delta.y / range.y : 0);
+            if (movementType == MovementType.Clamped) { normalizedPosition = p; return; }
+            // Elastic (Unity's default) and unrestricted content follows the drag past its ends: values outside 0..1.
+            m_Normalized = p;
+            onValueChanged.Invoke(p);
         }
-        public virtual void OnEndDrag(PointerEventData eventData) { }
+        /// <summary>Elastic content springs back inside its ends when let go.</summary>
+        public virtual void OnEndDrag(PointerEventData eventData) { if (movementType == MovementType.Elastic) normalizedPosition = m_Normalized; }
     }
 
     public class InputField : Selectable

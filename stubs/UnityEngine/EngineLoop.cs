@@ -73,6 +73,7 @@ namespace UnityEngine
                 if (!b.destroyed && !b.started && b.awoken && b.isActiveAndEnabled) { b.started = true; b.Message("Start"); }
             foreach (var b in behaviours.ToList())
                 if (!b.destroyed && b.started && b.isActiveAndEnabled) b.Message("Update");
+            Call(() => OnUpdate?.Invoke()); // the plug-ins update as Update does (DOTween), before the coroutines resume
             foreach (var m in behaviours.OfType<MonoBehaviour>().ToList())
                 foreach (var c in m.coroutines.ToList()) if (!c.done) c.Step();
             foreach (var t in timers.Where(t => t.due <= Time.time + 1e-5f).OrderBy(t => t.due).ToList())
@@ -80,7 +81,6 @@ namespace UnityEngine
                 timers.Remove(t);
                 if (!t.cancelled) Call(t.action);
             }
-            Call(() => OnUpdate?.Invoke());
             foreach (var b in behaviours.ToList())
                 if (!b.destroyed && b.started && b.isActiveAndEnabled) b.Message("LateUpdate");
         }

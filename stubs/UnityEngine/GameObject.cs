@@ -217,13 +217,17 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        internal void DestroyNow()
+        /// <summary>With later (Object.Destroy), OnDestroy comes on the next frame, as Unity sends it at the frame's end.</summary>
+        internal void DestroyNow(bool later = false)
         {
             if (destroyed) return;
             var before = Snapshot();
+            var gone = new List<Behaviour>();
             foreach (var (g, was) in before)
                 foreach (var c in g.components.ToList())
-                    if (c is Behaviour b && g.live) { if (was) b.Deactivated(); b.Destroyed(); }
+                    if (c is Behaviour b && g.live) { if (was) b.Deactivated(); gone.Add(b); }
+            if (later) EngineLoop.After(0, () => gone.ForEach(b => b.Destroyed()));
+            else gone.ForEach(b => b.Destroyed());
             foreach (var (g, _) in before) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
             transform.SetParentSilently(null);
             roots.Remove(this);

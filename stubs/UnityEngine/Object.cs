@@ -46,7 +46,7 @@ namespace UnityEngine
         {
             if (IsNull(obj)) return;
             if (t > 0f) { EngineLoop.After(t, () => Destroy(obj)); return; }
-            if (obj is GameObject go) go.DestroyNow();
+            if (obj is GameObject go) go.DestroyNow(true);
             else if (obj is Component c) c.DestroyComponent();
             else obj.destroyed = true;
         }
@@ -107,6 +107,7 @@ namespace UnityEngine
             clone.name = source.name + "(Clone)";
             foreach (var pair in map)
                 if (pair.Key is Component c) CopyFields(c, pair.Value, map);
+            clone.transform.SetParentSilently(null); // the copied fields held the original's parent
             clone.transform.SetParent(parent, worldPositionStays);
             clone.Activate();
             return original is GameObject ? clone : map[original];

@@ -248,6 +248,7 @@ namespace UnityEngine
         public static readonly List<string> OpenedUrls = new List<string>();
         public static void OpenURL(string url) { OpenedUrls.Add(url); Debug.Log("OpenURL " + url); }
         public static void Quit() { Debug.Log("Application.Quit"); }
+        public static void CaptureScreenshot(string filename) { ScreenCapture.CaptureScreenshot(filename); }
         public static event Action<string, string, LogType> logMessageReceived { add { } remove { } }
     }
 

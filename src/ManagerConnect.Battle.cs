@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Battle requests (the group is ManagerConnect.Battle).
+/// </summary>
+public partial class ConnectBattle
+{
+    /// <summary>
+    /// Ends a won battle: its stars, the rewards of its difficulty and the player's fighters. The answer holds the
+    /// creative points and coins won, the crystals for new stars, and each fighter's level and experience after it.
+    /// </summary>
+    public void BattleEnd(unitBattleInfo inBattle, bool[] inStar, List<int> inCharacters, Action<JSONObject> inCallback)
+    {
+        JSONObject stars = new JSONObject(JSONObject.Type.ARRAY);
+        foreach (bool star in inStar)
+            stars.Add(star);
+        JSONObject characters = new JSONObject(JSONObject.Type.ARRAY);
+        foreach (int id in inCharacters)
+            characters.Add(id);
+        JSONObject json = new JSONObject(JSONObject.Type.OBJECT);
+        json.AddField("battle_id", inBattle.ID);
+        json.AddField("difficulty", (int)inBattle.eDifficulty);
+        json.AddField("stars", stars);
+        json.AddField("exp", inBattle.Exp);
+        json.AddField("coin", inBattle.Coin);
+        json.AddField("creative_point", inBattle.CreativePoint);
+        json.AddField("characters", characters);
+        ManagerConnect.JsonConnect("/battle/end", json, inCallback);
+    }
+}

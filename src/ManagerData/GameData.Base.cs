@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace ManagerData
+{
+    public static partial class GameData
+    {
+        private static Dictionary<int, baseShopItem> ShopItems = new Dictionary<int, baseShopItem>();
+
+        private static void LoadShopItems()
+        {
+            foreach (JSONObject row in ReadJson("Tables/ShopItem").list)
+            {
+                baseShopItem item = JsonUtility.FromJson<baseShopItem>(row.ToString());
+                ShopItems[item.ID] = item;
+            }
+        }
+
+        /// <summary>
+        /// An unknown id gives null.
+        /// </summary>
+        public static baseShopItem GetShopItem(int inId)
+        {
+            baseShopItem item;
+            ShopItems.TryGetValue(inId, out item);
+            return item;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using Stores;
+using UnityEngine;
+
+namespace ManagerData
+{
+    public static partial class GameData
+    {
+        public static List<AnnounceTableData> Announces = new List<AnnounceTableData>();
+
+        private static void LoadAnnounces()
+        {
+            Announces.Clear();
+            foreach (JSONObject row in ReadJson("Tables/Announce").list)
+                Announces.Add(JsonUtility.FromJson<AnnounceTableData>(row.ToString()));
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The tutorials.
+/// </summary>
+public enum E_TutorialFlag
+{
+    MainPart2,
+    Interactive,
+    Gacha,
+}
+
+/// <summary>
+/// The tutorials: which the player has finished (the save's flags), and the one started.
+/// </summary>
+public partial class TutorialManager : MonoBehaviour
+{
+    public E_TutorialFlag? Running { get; private set; }
+
+    public bool IsTutorialFinished(E_TutorialFlag inFlag)
+    {
+        return ManagerSave.Flags.TutorialFlags.Contains(inFlag);
+    }
+
+    public void StartTutorial(E_TutorialFlag inFlag)
+    {
+        if (!IsTutorialFinished(inFlag))
+            Running = inFlag;
+    }
+}

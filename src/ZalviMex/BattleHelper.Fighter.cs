@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+
+namespace ZalviMex
+{
+    public static partial class BattleHelper
+    {
+        /// <summary>
+        /// The player's own fighters, in order.
+        /// </summary>
+        public static List<FighterCommander> PickPlayerFighter(List<FighterCommander> inFighter)
+        {
+            return inFighter.FindAll(x => !x.IsFriend);
+        }
+
+        /// <summary>
+        /// The fighters friends lent, in order.
+        /// </summary>
+        public static List<FighterCommander> PickFriendFighter(List<FighterCommander> inFighter)
+        {
+            return inFighter.FindAll(x => x.IsFriend);
+        }
+    }
+}
