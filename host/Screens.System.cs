@@ -190,6 +190,7 @@ namespace Host
             p.BgColor.Colors = new List<Color> { Color.black, Color.white, Color.red, Color.green, Color.blue, Color.yellow };
             p.AndyChokoTran = (RectTransform)Prefabs.Child(root.transform, "AndyChoko").transform;
             p.AndyChokoTran.gameObject.AddComponent<Image>().sprite = Sprite.Named("AndyChoko");
+            p.AndyChokoTran.gameObject.SetActive(false);
             return root;
         }
 

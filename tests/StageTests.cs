@@ -33,7 +33,7 @@ namespace Tests
             Screens.Open("BattleMenu");
             Flags.EventFlags.AddRange(doneEvents);
             Program.Run("click " + Bars + "0/ButtonChapter");
-            return Program.Find(S).GetComponent<MainBattleStageUI>();
+            return Program.Find(S.TrimEnd('/')).GetComponent<MainBattleStageUI>();
         }
 
         [Fact]
@@ -85,8 +85,8 @@ namespace Tests
             Assert.True(On(S + "ButtonPrev"));
             Assert.False(On(S + "ButtonNext"));
             // The chest shows the gift of its final event: a character fragment.
-            Assert.Equal("Icon_Char_2", Program.Find(S + "StageEntry_0/NormalStageEntry/RewardType/MyImage").GetComponent<Image>().sprite.name);
-            Assert.True(Shown(S + "StageEntry_0/NormalStageEntry/FragmentFrame"));
+            Assert.Equal("Icon_Char_2", Program.Find(S + "StageEntry_0/BossStageEntry/RewardType/MyImage").GetComponent<Image>().sprite.name);
+            Assert.True(Shown(S + "StageEntry_0/BossStageEntry/FragmentFrame"));
             Program.Run("click " + S + "ButtonPrev");
             Assert.Equal("Maple Forest", Text(S + "StageLocalName"));
         }
@@ -194,7 +194,7 @@ namespace Tests
         {
             Screens.Open("ActivityBattleRank");
             const string R = "UGui/ActivityBattleRankUI/";
-            var ui = Program.Find(R).GetComponent<ActivityBattleRankUI>();
+            var ui = Program.Find(R.TrimEnd('/')).GetComponent<ActivityBattleRankUI>();
             Assert.Equal(new[] { "Kuro", "Sora", "Momo" }, new[] { ui.Rank1, ui.Rank2, ui.Rank3 }.Select(r => r.NameText.text));
             Assert.Equal("Mimi|LV.5|Score:640|Rank:5", string.Join("|", new[] { ui.MyRank.NameText, ui.MyRank.LvText, ui.MyRank.ScoreText, ui.MyRank.RankText }.Select(t => t.text)));
             Assert.False(ui.MyRank.LaurelIcon.gameObject.activeSelf);
@@ -216,7 +216,7 @@ namespace Tests
         {
             Screens.Open("PvpTeamPanel");
             const string B = "UGui/PvpTeamPanel/MainBoardUi/";
-            Assert.Equal("Mochi|Rex", Text("UGui/PvpTeamPanel/CharacterPage/CharacterIconPrefab(Clone)/TextName") + "|" + Program.Find("UGui/PvpTeamPanel/CharacterPage").transform.GetChild(1).Find("TextName").GetComponent<Text>().text);
+            Assert.Equal(new[] { "Mochi", "Rex" }, Program.Find("UGui/PvpTeamPanel/CharacterPage").GetComponent<CharacterPage>().CharacterIcons.Select(i => i.TextName.text));
             Assert.False(On(B + "Fragment/ButtonPage"));
             Program.Run("click " + B + "TeamUp/ButtonPage");
             Assert.Equal("Rex", Text("UGui/PvpTeamPanel/BattleTeamPage/Slot_1/TextName"));

@@ -15,9 +15,11 @@ namespace Tests
     /// hint, the screen transition, the announcements and the Facebook share.
     /// </summary>
     [Collection("Game")]
-    public class SystemScreenTests
+    public class SystemScreenTests : System.IDisposable
     {
-        public SystemScreenTests()
+        public SystemScreenTests() { Dispose(); }
+
+        public void Dispose()
         {
             foreach (var key in new[] { "SignInType", "SetPassword", "accountName", "PublishPermissions" })
                 PlayerPrefs.DeleteKey(key);
