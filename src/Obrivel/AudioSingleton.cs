@@ -16,12 +16,10 @@ namespace Obrivel
         public string BGM { get; private set; }
 
         /// <summary>
-        /// Changes the BGM unless it already plays (or inRestart); inLoop and inFade are the playlist's own settings.
+        /// Changes the BGM to the playlist inClip; the flags (restart, loop) and the fade are the playlist's own.
         /// </summary>
         public void PlayBGM(string inClip, bool inRestart, bool inLoop, float inFade)
         {
-            if (BGM == inClip && !inRestart)
-                return;
             BGM = inClip;
             MasterAudio.ChangePlaylistByName(inClip);
         }
