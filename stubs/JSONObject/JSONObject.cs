@@ -188,7 +188,7 @@ public class JSONObject
 		}
 	}
 
-	private static void PrintString(StringBuilder sb, string s)
+	internal static void PrintString(StringBuilder sb, string s)
 	{
 		sb.Append('"');
 		foreach (char c in s ?? string.Empty)

@@ -105,25 +105,7 @@ namespace UnityEngine
             WriteObject(sb, v ?? New(t));
         }
 
-        private static void WriteString(StringBuilder sb, string s)
-        {
-            sb.Append('"');
-            foreach (char c in s)
-            {
-                switch (c)
-                {
-                    case '"': sb.Append("\\\""); break;
-                    case '\\': sb.Append("\\\\"); break;
-                    case '\n': sb.Append("\\n"); break;
-                    case '\r': sb.Append("\\r"); break;
-                    case '\t': sb.Append("\\t"); break;
-                    default:
-                        if (c < 0x20) sb.Append("\\u").Append(((int)c).ToString("x4")); else sb.Append(c);
-                        break;
-                }
-            }
-            sb.Append('"');
-        }
+        private static void WriteString(StringBuilder sb, string s) { global::JSONObject.PrintString(sb, s); }
 
         private static void Fill(ref object obj, JsonElement e)
         {
