@@ -224,9 +224,11 @@ namespace Tests
         {
             Screens.Open("AnnouncePanel");
             var boards = Object.FindObjectsOfType<AnnounceBoardInfo>().Where(b => b.gameObject.activeSelf).ToList();
-            Assert.Equal(new[] { "Banner_MixFair", "Banner_Update", "Banner_Welcome" }, boards.Select(b => b.BoardImage.sprite.name));
-            boards[2].GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(new[] { "Banner_MixFair", "Banner_Update", "Banner_Gacha", "Banner_Welcome" }, boards.Select(b => b.BoardImage.sprite.name));
+            boards[3].GetComponent<Button>().onClick.Invoke();
             Assert.Null(CanvasControl.Instance.FindPanel<MixItemPanel>());
+            boards[2].GetComponent<Button>().onClick.Invoke();
+            Assert.True(CanvasControl.Instance.IsPanelShow<GachaPanel>());
             Program.Run("click UGui/AnnouncePanel/BoardList/BoardTemplate(Clone)");
             Assert.True(CanvasControl.Instance.IsPanelShow<MixItemPanel>());
             boards[1].GetComponent<Button>().onClick.Invoke();

@@ -22,6 +22,15 @@ namespace Stores
             Enum.TryParse(inData.PanelName, out panelName);
             switch (panelName)
             {
+                case AnnouncePanelName.Battle:
+                    CanvasControl.Instance.ShowPanel<BattleMenuPanel>("UGuiPrefabs/BattleMenuPanel").Refresh();
+                    break;
+                case AnnouncePanelName.Lottery:
+                    CanvasControl.Instance.ShowPanel<GachaPanel>(GachaPanel.Name).Refresh();
+                    break;
+                case AnnouncePanelName.Store:
+                    SystemSwitchHelper.ShowShopPanel(ShopPanel.EShopPage.Character, null);
+                    break;
                 case AnnouncePanelName.Mix:
                     CanvasControl.Instance.ShowPanel<MixItemPanel>("UGuiPrefabs/MixItemPanel").Refresh();
                     break;
