@@ -23,8 +23,7 @@ namespace ManagerData
         private static void LoadAlbum()
         {
             AlbumTeams.Clear();
-            foreach (JSONObject row in ReadJson("Tables/AlbumTeam").list)
-                AlbumTeams.Add(JsonUtility.FromJson<baseAlbumTeam>(row.ToString()));
+            AlbumTeams.AddRange(ReadRows<baseAlbumTeam>("Tables/AlbumTeam"));
 
             AlbumTables tables = JsonUtility.FromJson<AlbumTables>(ReadText("Tables/Album"));
             AlbumPetTableData.IdList = tables.Pets;
@@ -32,9 +31,8 @@ namespace ManagerData
             AlbumStoryTableData.DataSource.Datas = tables.Stories;
 
             EditorLocalizeData texts = new EditorLocalizeData(ReadText("Tables/ConversationLocalize"));
-            foreach (JSONObject row in ReadJson("Tables/Conversation").list)
+            foreach (baseConversation conversation in ReadRows<baseConversation>("Tables/Conversation"))
             {
-                baseConversation conversation = JsonUtility.FromJson<baseConversation>(row.ToString());
                 for (int i = 0; i < conversation.LineCount; i++)
                     conversation.Lines.Add(texts.GetMessage(string.Format(baseConversation.LocalizeKeyTalk, conversation.ID, i)).GetMessage());
                 Conversations[conversation.ID] = conversation;

@@ -9,9 +9,8 @@ namespace ManagerData
 
         private static void LoadShopItems()
         {
-            foreach (JSONObject row in ReadJson("Tables/ShopItem").list)
+            foreach (baseShopItem item in ReadRows<baseShopItem>("Tables/ShopItem"))
             {
-                baseShopItem item = JsonUtility.FromJson<baseShopItem>(row.ToString());
                 ShopItems[item.ID] = item;
             }
         }

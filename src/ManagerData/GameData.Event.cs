@@ -9,9 +9,8 @@ namespace ManagerData
 
         private static void LoadEvents()
         {
-            foreach (JSONObject row in ReadJson("Tables/Event").list)
+            foreach (baseEvent data in ReadRows<baseEvent>("Tables/Event"))
             {
-                baseEvent data = JsonUtility.FromJson<baseEvent>(row.ToString());
                 Events[data.ID] = data;
             }
         }

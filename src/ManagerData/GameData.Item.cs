@@ -10,14 +10,12 @@ namespace ManagerData
 
         private static void LoadItems()
         {
-            foreach (JSONObject row in ReadJson("Tables/Item").list)
+            foreach (baseItem item in ReadRows<baseItem>("Tables/Item"))
             {
-                baseItem item = JsonUtility.FromJson<baseItem>(row.ToString());
                 Items[item.ID] = item;
             }
-            foreach (JSONObject row in ReadJson("Tables/Equip").list)
+            foreach (baseEquip equip in ReadRows<baseEquip>("Tables/Equip"))
             {
-                baseEquip equip = JsonUtility.FromJson<baseEquip>(row.ToString());
                 Equips[equip.ID] = equip;
             }
         }

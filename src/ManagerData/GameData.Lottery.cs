@@ -10,8 +10,7 @@ namespace ManagerData
         private static void LoadLotteries()
         {
             Lotteries.Clear();
-            foreach (JSONObject row in ReadJson("Tables/Lottery").list)
-                Lotteries.Add(JsonUtility.FromJson<baseLottery>(row.ToString()));
+            Lotteries.AddRange(ReadRows<baseLottery>("Tables/Lottery"));
         }
 
         /// <summary>

@@ -12,11 +12,9 @@ namespace ManagerData
         private static void LoadShop()
         {
             ShopProducts.Clear();
-            foreach (JSONObject row in ReadJson("Tables/ShopProduct").list)
-                ShopProducts.Add(JsonUtility.FromJson<ShopProduct>(row.ToString()));
-            foreach (JSONObject row in ReadJson("Tables/Skill").list)
+            ShopProducts.AddRange(ReadRows<ShopProduct>("Tables/ShopProduct"));
+            foreach (baseSkill skill in ReadRows<baseSkill>("Tables/Skill"))
             {
-                baseSkill skill = JsonUtility.FromJson<baseSkill>(row.ToString());
                 Skills[skill.ID] = skill;
             }
         }

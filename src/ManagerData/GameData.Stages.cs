@@ -26,8 +26,7 @@ namespace ManagerData
             }
 
             StarRewards.Clear();
-            foreach (JSONObject row in ReadJson("Tables/StarReward").list)
-                StarRewards.Add(JsonUtility.FromJson<baseStarReward>(row.ToString()));
+            StarRewards.AddRange(ReadRows<baseStarReward>("Tables/StarReward"));
 
             foreach (JSONObject row in ReadJson("Tables/Mission").list)
             {

@@ -11,8 +11,7 @@ namespace ManagerData
         private static void LoadAnnounces()
         {
             Announces.Clear();
-            foreach (JSONObject row in ReadJson("Tables/Announce").list)
-                Announces.Add(JsonUtility.FromJson<AnnounceTableData>(row.ToString()));
+            Announces.AddRange(ReadRows<AnnounceTableData>("Tables/Announce"));
         }
     }
 }

@@ -9,9 +9,8 @@ namespace ManagerData
 
         private static void LoadTickets()
         {
-            foreach (JSONObject row in ReadJson("Tables/Ticket").list)
+            foreach (baseTicket ticket in ReadRows<baseTicket>("Tables/Ticket"))
             {
-                baseTicket ticket = JsonUtility.FromJson<baseTicket>(row.ToString());
                 Tickets[ticket.ID] = ticket;
             }
         }

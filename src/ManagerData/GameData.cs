@@ -74,6 +74,17 @@ namespace ManagerData
         }
 
         /// <summary>
+        /// The rows of a JSON table, each read with JsonUtility.
+        /// </summary>
+        public static List<T> ReadRows<T>(string inPath)
+        {
+            List<T> rows = new List<T>();
+            foreach (JSONObject row in ReadJson(inPath).list)
+                rows.Add(JsonUtility.FromJson<T>(row.ToString()));
+            return rows;
+        }
+
+        /// <summary>
         /// Reads the rows after the title row, then their localized texts.
         /// </summary>
         public static List<T> ReadCsv<T>(string inPath, EditorLocalizeData inLocalizeDatas) where T : IEditorData, new()
