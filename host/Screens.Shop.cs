@@ -1,5 +1,5 @@
 // The host's shop: the shop, goods, character preview, gacha, odds and result panel prefabs, and the shop and gacha
-// screens (the shop under the top bar of the player's coins and crystals).
+// screens (both under the top bar of the player's coins and crystals).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -41,6 +41,7 @@ namespace Host
 
         private static void GachaScreen(string[] args)
         {
+            CanvasControl.Instance.ShowPanel<InspectPanel>("UGuiPrefabs/InspectPanel").Refresh(false);
             CanvasControl.Instance.ShowPanel<GachaPanel>(GachaPanel.Name).Refresh();
         }
 

@@ -28,4 +28,13 @@ public partial class TutorialManager : MonoBehaviour
         if (!IsTutorialFinished(inFlag))
             Running = inFlag;
     }
+
+    /// <summary>Records the tutorial finished in the save's flags, as the server does.</summary>
+    public void FinishTutorial(E_TutorialFlag inFlag)
+    {
+        if (!IsTutorialFinished(inFlag))
+            ManagerSave.Flags.TutorialFlags.Add(inFlag);
+        if (Running == inFlag)
+            Running = null;
+    }
 }

@@ -208,6 +208,7 @@ namespace Tests
             Assert.Equal("Use <color=#FF0000>300 coins</color> to draw once?", Text(Box + "TextMessage"));
             Click(Box + "ButtonOk");
             Assert.Equal(2700, Player.PlayerCoin);
+            Assert.Equal("2700", Text("UGui/InspectPanel/TextCoin"));
             Assert.Single(Text("UGui/GachaResultPanel/TextReward").Split('\n'));
             Click("UGui/GachaResultPanel/ButtonClose");
             Click(Gacha + "Gacha0/MutiShotButton");
@@ -225,7 +226,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Gacha_BeforeItsTutorial_TheSingleDrawIsFreeWithoutTheBox()
+        public void Gacha_BeforeItsTutorial_TheSingleDrawIsFreeWithoutTheBox_ThenTheTutorialIsFinished()
         {
             Screens.Open("GachaPanel");
             Flags.TutorialFlags.Remove(E_TutorialFlag.Gacha);
@@ -238,6 +239,8 @@ namespace Tests
             Assert.False(Shown(Box));
             Assert.True(Shown("UGui/GachaResultPanel"));
             Assert.Equal(0, Player.PlayerCoin);
+            Assert.Contains(E_TutorialFlag.Gacha, Flags.TutorialFlags);
+            Assert.False(On(Gacha + "Gacha0/OneShotButton"));
         }
 
         [Fact]

@@ -365,7 +365,7 @@ namespace UGui
 		}
 
 		/// <summary>
-		/// action 0 is a single draw and 1 is a multi-draw. _next is never called here.
+		/// action 0 is a single draw and 1 is a multi-draw. _next is called once the rewards are applied.
 		/// </summary>
 		public void DoGacha(int action = 0, Action _next = null)
 		{
@@ -377,6 +377,10 @@ namespace UGui
 				if (!ManagerInfo.ServerCallbackCheck(LocalizeManager.Instance.GetMessage("GachaPanel_Title"), _callback, null))
 				{
 					return;
+				}
+				if (action == 0)
+				{
+					FrameworkManager.GetFramework<TutorialManager>().FinishTutorial(E_TutorialFlag.Gacha);
 				}
 				E_CostKind intNum = (E_CostKind)_callback["cost_type"].IntNum;
 				int intValue = _callback.GetIntValue(new string[]
@@ -398,8 +402,8 @@ namespace UGui
 					ManagerSave.Player.FriendCoin -= intValue;
 				}
 				Singleton<Obrivel.GoogleAnalyticsSingleton>.Instance.LogEvent(eTrackerEvent.Gacha.ToString(), this.FocusGacha.GachaID.ToString(), string.Format("{0}{1}", intNum.ToString(), action.ToString()), (long)intValue);
-				// The panel refreshes before the rewards are applied, so any balance change from
-				// the rewards shows only on a later refresh.
+				// The panel refreshes before the rewards are applied; _next shows any balance
+				// change from the rewards.
 				this.Refresh(false);
 				ManagerSave.Player.UpdateReward(_callback["reward"], new LogParam
 				{
@@ -408,6 +412,7 @@ namespace UGui
 					Label = string.Empty,
 					Value = 0
 				});
+				_next?.Invoke();
 				GachaResultPanel gachaResultPanel = CanvasControl.Instance.ShowPanel<GachaResultPanel>("UGuiPrefabs/GachaResultPanel", null);
 				gachaResultPanel.Refresh(_callback["reward"]);
 			});
