@@ -32,6 +32,8 @@ namespace Tests
 
         private static string Icon(int i) { return Shop + "IconList/Container/IconPrefab_" + i; }
 
+        private static string[] Counters() { Program.Run("tick 0.5"); return new[] { Text(Shop + "CoinNumber/TextNumber"), Text(Shop + "CrystalNumber/TextNumber") }; }
+
         private static string[] Names()
         {
             return Program.Find(Shop + "IconList/Container").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf)
@@ -43,6 +45,7 @@ namespace Tests
         {
             Screens.Open("ShopPanel", "CrystalPackage");
             Assert.Equal(new[] { "Coin bag", "Big snack box" }, Names());
+            Assert.Equal(new[] { "3000", "50" }, Counters());
             Assert.False(On(Shop + "MainBoardUi/CoinPackage/ButtonPage"));
             Assert.True(On(Shop + "MainBoardUi/Crystal/ButtonPage"));
             Click(Shop + "MainBoardUi/Character/ButtonPage");
@@ -87,6 +90,7 @@ namespace Tests
             Assert.Equal("Thank you! Your crystals have arrived.", Text(Box + "TextMessage"));
             Assert.Equal(380, Player.PlayerCrystal);
             Assert.Equal("380", Text("UGui/InspectPanel/TextCrystal"));
+            Assert.Equal("380", Counters()[1]);
             Assert.Empty(FakeStore.Pending);
         }
 
@@ -152,6 +156,7 @@ namespace Tests
             Click(Goods + "ButtonBuy");
             Assert.Equal("5000 coins", Text("UGui/RewardPanel/TextReward"));
             Assert.Equal(new[] { 8000, 30 }, new[] { Player.PlayerCoin, Player.PlayerCrystal });
+            Assert.Equal(new[] { "8000", "30" }, Counters());
         }
 
         [Fact]

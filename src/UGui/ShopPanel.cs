@@ -112,6 +112,7 @@ namespace UGui
 		public void RefreshIcons()
 		{
 			IconList.Refresh(CurrentShop);
+			UpdateNumber();
 		}
 
 		public void OnProductIconClicked(ShopProductIcon inIcon)
@@ -256,6 +257,7 @@ namespace UGui
 		{
 			AudioSingleton.Instance.SetBgmMuted(false);
 			UIHelper.SetActive(ImageIapCheck, false);
+			UpdateNumber();
 		}
 	}
 }
