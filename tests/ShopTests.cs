@@ -61,7 +61,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ProductClick_GoesByType_AndTheUnpaidStoreRefusesTheCrystals()
+        public void ProductClick_GoesByType_CrystalsAtTheStoresPrice_AndTheUnpaidStoreRefusesThem()
         {
             Screens.Open("ShopPanel", "Character");
             Click(Icon(0));
@@ -74,6 +74,8 @@ namespace Tests
 
             Click(Shop + "MainBoardUi/Crystal/ButtonPage");
             Assert.Equal(new[] { "60 crystals", "330 crystals" }, Names());
+            Assert.Equal("$0.99", Text(Icon(0) + "/CostUi/TextCost"));
+            Assert.False(Shown(Icon(0) + "/CostUi/IconKind"));
             Click(Icon(0));
             Assert.Equal(50, Player.PlayerCrystal);
             Assert.Empty(FakeStore.Pending);

@@ -66,7 +66,7 @@ namespace UGui
 	}
 
 	/// <summary>
-	/// A product's price, in a currency or a ticket, and whether the player has enough to pay it.
+	/// A product's price, in a currency, a ticket or the store's money, and whether the player has enough to pay it.
 	/// </summary>
 	public class CostUi : MonoBehaviour
 	{
@@ -86,13 +86,14 @@ namespace UGui
 			Param = new PlayerHaveUI.OwnerKindParam(inProduct.CostKind);
 			CostCount = inProduct.Price;
 			PlayerHaveCount = UseTicket ? TicketUI.ClientTicketCount(inProduct.TicketId) : PlayerHaveUI.GetCount(Param.Kind);
-			UIHelper.SetActive(IconKind, !UseTicket);
+			bool store = inProduct.ShopType == EShopType.Crystal;
+			UIHelper.SetActive(IconKind, !UseTicket && !store);
 			UIHelper.SetActive(TicketUi, UseTicket);
 			if (UseTicket)
 				TicketUi.Refresh(inProduct.TicketId);
 			else
 				UIHelper.SetEnum(IconKind, (int)inProduct.CostKind);
-			UIHelper.SetText(TextCost, string.Format("{0:N0}", CostCount));
+			UIHelper.SetText(TextCost, store ? FrameworkManager.GetFramework<IapManager>().Agent.StoreController.products.WithID(inProduct.IapProductId).metadata.localizedPriceString : string.Format("{0:N0}", CostCount));
 		}
 	}
 }

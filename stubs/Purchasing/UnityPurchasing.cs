@@ -1,6 +1,6 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): the configuration, products and listener interfaces,
-// with FakeStore as the device's store. The store answers unpaid: every purchase fails with
-// PaymentDeclined unless a test sets FakeStore.Paid; a paid purchase gets a receipt that the store remembers.
+// with FakeStore as the device's store. The store prices every product at $0.99 and answers unpaid: every purchase
+// fails with PaymentDeclined unless a test sets FakeStore.Paid; a paid purchase gets a receipt that the store remembers.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -68,7 +68,8 @@ namespace UnityEngine.Purchasing
 
     public class ProductMetadata
     {
-        public decimal localizedPrice { get; internal set; }
+        public decimal localizedPrice { get; internal set; } = 0.99m;
+        public string localizedPriceString { get; internal set; } = "$0.99";
         public string isoCurrencyCode { get; internal set; } = "USD";
     }
 
