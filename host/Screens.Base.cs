@@ -19,7 +19,7 @@ namespace Host
             Resources.RegisterPrefab("UGuiPrefabs/PetInteractivePanel", () => Panel<PetInteractivePanel>("PetInteractivePanel", p => p.MoodIcon.Icons = MoodIcons()));
             Resources.RegisterPrefab(LoadingPanel.Name, () => Panel<LoadingPanel>("LoadingPanel", p => p.Curtain.gameObject.SetActive(false), false));
             Resources.RegisterPrefab(FriendPetRoomPanel.Name, FriendRoomPrefab);
-            foreach (var type in new[] { typeof(GashaponPanel), typeof(RecipesPanel), typeof(BaseEventPanel), typeof(MapPanel) })
+            foreach (var type in new[] { typeof(RecipesPanel), typeof(BaseEventPanel), typeof(MapPanel) })
                 Resources.RegisterPrefab("UGuiPrefabs/" + type.Name, () => Panel<BaseUiPanel>(type.Name, null, true, type));
             foreach (var fx in new[] { "Fx_ToyWorking", "Fx_ToyCollect", "Fx_IconWorking", "Fx_IconCollect" })
                 Resources.RegisterPrefab(ManagerInfo.NewUiFxPath + fx, () => { var g = new GameObject(fx); g.AddComponent<ParticleSystem>(); return g; });

@@ -70,7 +70,7 @@ namespace Tests
         {
             Screens.Open("MainGameBasePanel");
             Program.Run("click UGui/MainGameBasePanel/ButtonCapsuleToy");
-            Assert.True(Shown("UGui/GashaponPanel"));
+            Assert.True(Shown("UGui/GachaPanel"));
             Program.Run("click UGui/MainGameBasePanel/ButtonAdventure");
             Assert.Equal("This feature isn't open yet. Keep playing to unlock it.", Text("UGui/MessageBox/TextMessage"));
             Assert.False(Shown("UGui/MapPanel"));

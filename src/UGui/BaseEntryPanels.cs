@@ -5,11 +5,6 @@ namespace UGui
     // The screens the base's buttons open, with the members the base calls; their contents are not in these
     // files.
 
-    public class GashaponPanel : BaseUiPanel
-    {
-        public void Refresh() { }
-    }
-
     public class RecipesPanel : BaseUiPanel
     {
     }

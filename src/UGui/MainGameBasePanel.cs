@@ -202,7 +202,7 @@ namespace UGui
                 return;
             }
 
-            var panel = CanvasControl.Instance.ShowPanel<GashaponPanel>("UGuiPrefabs/GashaponPanel", null);
+            var panel = CanvasControl.Instance.ShowPanel<GachaPanel>(GachaPanel.Name, null);
             panel.Refresh();
         }
 
