@@ -62,6 +62,8 @@ namespace Host
             Prefabs.Wire(enemies.CharDetail.gameObject, "InteractiveButton", enemies.CharDetail.OnCharClick);
             var chapter = panel.StoryPage.ChapterUnit;
             Prefabs.Wire(chapter.StoryUnit.gameObject, "ReplayButton", chapter.StoryUnit.OnReplayClick);
+            foreach (var (copy, prefix) in new (Component, string)[] { (unit, "Team"), (pets.IconTemplate, "Pet"), (enemies.IconTemplate, "Enemy"), (chapter, "Chapter"), (chapter.StoryUnit, "Story") })
+                copy.gameObject.AddComponent<IndexName>().Prefix = prefix;
 
             // The marks a prefab keeps hidden until the code shows them.
             foreach (var icon in new[] { unit.IconTemplate, combo.ComboDetail.IconTemplate, pets.IconTemplate, enemies.IconTemplate })

@@ -127,8 +127,10 @@ namespace Host
             panel.FocusGacha = null;
             Enums(root);
             ArgButton.Wire(kind.gameObject, panel, "OnSelectGachaButtonClicked", kind);
-            Prefabs.Wire(kind.gameObject, "OneShotButton", panel.OnOneShotGachaButtonClicked);
-            Prefabs.Wire(kind.gameObject, "MutiShotButton", panel.OnMutiShotGachaButtonClicked);
+            kind.OneShotButton.transform.SetParent(kind.GachKindIconSelected.transform, false);
+            kind.MutiShotButton.transform.SetParent(kind.GachKindIconSelected.transform, false);
+            Prefabs.Wire(kind.gameObject, "GachKindIconSelected/OneShotButton", panel.OnOneShotGachaButtonClicked);
+            Prefabs.Wire(kind.gameObject, "GachKindIconSelected/MutiShotButton", panel.OnMutiShotGachaButtonClicked);
             kind.gameObject.AddComponent<IndexName>().Prefix = "Gacha";
             kind.gameObject.SetActive(false);
             Prefabs.Wire(Prefabs.Child(root.transform, "ButtonDetail"), "", panel.OnFocusGachaDetailButtonClicked);

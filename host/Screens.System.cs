@@ -204,8 +204,8 @@ namespace Host
         {
             var root = Prefabs.Build<AnnouncePanel>("AnnouncePanel");
             var p = root.GetComponent<AnnouncePanel>();
-            p.BoardTemplate.transform.SetParent(p.BoardList.transform, false);
             ArgButton.Wire(p.BoardTemplate.gameObject, p.BoardTemplate, "onButtonClick", p.BoardTemplate);
+            p.BoardTemplate.gameObject.AddComponent<IndexName>().Prefix = "Board";
             p.BoardTemplate.gameObject.SetActive(false);
             return root;
         }

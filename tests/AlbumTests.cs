@@ -17,7 +17,7 @@ namespace Tests
     public class AlbumTests
     {
         private const string Chars = "UGui/AlbumPanel/CharacterPage/";
-        private const string Story = "UGui/AlbumPanel/StoryPage/Container/ChapterUnit(Clone)/Container";
+        private const string Story = "UGui/AlbumPanel/StoryPage/Container/Chapter0/Container";
 
         public AlbumTests()
         {
@@ -130,7 +130,7 @@ namespace Tests
             Assert.Equal("Scottish Fold - Mochi", Text(detail + "TitleText"));
             Assert.Equal("Idle", Program.Find(detail + "SkeleAnim").GetComponent<SkeletonAnimation>().AnimationName);
 
-            Program.Run("click " + icons + "/IconTemplate(Clone)/IconButton");
+            Program.Run("click " + icons + "/Pet0/IconButton");
             Assert.Equal("Calico - Tama", Text(detail + "TitleText"));
             Assert.Equal(new Color(0, 0, 0, 0.25f), Program.Find(detail + "PictureImage").GetComponent<Image>().color);
             Assert.False(Shown(detail + "SkeleAnim"));
@@ -194,7 +194,7 @@ namespace Tests
         public void StoryReplay_PlaysBothConversations_ThenTheAlbumComesBack()
         {
             Program.Run("click UGui/AlbumPanel/MainBoardUi/Story/ButtonPage");
-            Program.Run("click " + Story + "/StoryUnit(Clone)/ReplayButton");
+            Program.Run("click " + Story + "/Story0/ReplayButton");
             Assert.False(Shown("UGui/AlbumPanel"));
             var lines = new List<string>();
             for (int i = 0; i < 3; i++)
@@ -205,7 +205,7 @@ namespace Tests
             }
             Assert.Equal(new[] { "Mochi: Something rustles in the bushes.", "Rex: I'll go first!", "Mochi: The road is quiet again." }, lines);
             Assert.False(Shown("UGui/TalkPanel"));
-            Assert.True(Shown(Story + "/StoryUnit(Clone)/FocusObject"));
+            Assert.True(Shown(Story + "/Story0/FocusObject"));
 
             // No opening talk: the ending plays at once.
             Items(Story)[1].GetComponent<AlbumStoryUnit>().OnReplayClick();

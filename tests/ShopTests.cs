@@ -211,14 +211,14 @@ namespace Tests
             Assert.Equal(new[] { "Snacks and toys", "Pets" }, new[] { Text(Gacha + "Gacha0/GachaDescText"), Text(Gacha + "Gacha1/GachaDescText") });
             Assert.False(Shown(Gacha + "Gacha2"));
             Assert.True(Shown(Gacha + "Gacha0/GachKindIconSelected"));
-            Click(Gacha + "Gacha0/OneShotButton");
+            Click(Gacha + "Gacha0/GachKindIconSelected/OneShotButton");
             Assert.Equal("Use <color=#FF0000>300 coins</color> to draw once?", Text(Box + "TextMessage"));
             Click(Box + "ButtonOk");
             Assert.Equal(2700, Player.PlayerCoin);
             Assert.Equal("2700", Text("UGui/InspectPanel/TextCoin"));
             Assert.Single(Text("UGui/GachaResultPanel/TextReward").Split('\n'));
             Click("UGui/GachaResultPanel/ButtonClose");
-            Click(Gacha + "Gacha0/MutiShotButton");
+            Click(Gacha + "Gacha0/GachKindIconSelected/MutiShotButton");
             Click(Box + "ButtonOk");
             Assert.Equal(0, Player.PlayerCoin);
             Assert.Equal(10, Text("UGui/GachaResultPanel/TextReward").Split('\n').Length);
@@ -227,7 +227,7 @@ namespace Tests
             Click(Gacha + "Gacha1");
             Assert.True(Shown(Gacha + "Gacha1/GachKindIconSelected"));
             Assert.False(Shown(Gacha + "Gacha0/GachKindIconSelected"));
-            Assert.False(On(Gacha + "Gacha1/MutiShotButton"));
+            Assert.False(On(Gacha + "Gacha1/GachKindIconSelected/MutiShotButton"));
             CanvasControl.Instance.FindPanel<GachaPanel>().OnMutiShotGachaButtonClicked();
             Assert.False(Shown(Box));
         }
@@ -241,13 +241,13 @@ namespace Tests
             Player.PlayerCoin = 0;
             GameServer.State.SetField("coin", 0);
             CanvasControl.Instance.FindPanel<GachaPanel>().Refresh(false);
-            Assert.False(On(Gacha + "Gacha0/MutiShotButton"));
-            Click(Gacha + "Gacha0/OneShotButton");
+            Assert.False(On(Gacha + "Gacha0/GachKindIconSelected/MutiShotButton"));
+            Click(Gacha + "Gacha0/GachKindIconSelected/OneShotButton");
             Assert.False(Shown(Box));
             Assert.True(Shown("UGui/GachaResultPanel"));
             Assert.Equal(0, Player.PlayerCoin);
             Assert.Contains(E_TutorialFlag.Gacha, Flags.TutorialFlags);
-            Assert.False(On(Gacha + "Gacha0/OneShotButton"));
+            Assert.False(On(Gacha + "Gacha0/GachKindIconSelected/OneShotButton"));
         }
 
         [Fact]

@@ -229,7 +229,7 @@ namespace Tests
             Assert.Null(CanvasControl.Instance.FindPanel<MixItemPanel>());
             boards[2].GetComponent<Button>().onClick.Invoke();
             Assert.True(CanvasControl.Instance.IsPanelShow<GachaPanel>());
-            Program.Run("click UGui/AnnouncePanel/BoardList/BoardTemplate(Clone)");
+            Program.Run("click UGui/AnnouncePanel/BoardList/Board0");
             Assert.True(CanvasControl.Instance.IsPanelShow<MixItemPanel>());
             boards[1].GetComponent<Button>().onClick.Invoke();
             Assert.Equal("Banner_Update", Object.FindObjectsOfType<AnnounceBoardInfo>().Single(b => b.gameObject.activeSelf).BoardImage.sprite.name);
