@@ -92,7 +92,7 @@ namespace Host
             entry.BMP = panel;
             entry.NormalStageEntry = StageEntryPrefab("NormalStageEntry", entry, stage);
             entry.BossStageEntry = StageEntryPrefab("BossStageEntry", entry, stage);
-            entry.ImageType = (EnumIcon)Prefabs.Build(typeof(EnumIcon), "ImageType", entry.transform);
+            entry.ImageType = (EnumIcon)Prefabs.Build(typeof(EnumIcon), "ImageType", entry.BossStageEntry.transform);
             entry.ImageType.Icons = new List<Sprite> { Sprite.Named("Stage_Boss"), Sprite.Named("Stage_Mission"), Sprite.Named("Stage_MissionDone") };
             entry.gameObject.SetActive(false);
             stage.FocusStage = entry; // kept from the builder, which fills unset fields
@@ -134,7 +134,11 @@ namespace Host
             Board(panel, "Character", "TeamUp", "Fragment");
             panel.CharacterPage.CharacterIconPrefab.gameObject.SetActive(false);
             panel.CharacterPage.CharacterIconPrefab.FocusObject.SetActive(false);
+            ArgButton.Wire(panel.CharacterPage.CharacterIconPrefab.gameObject, panel.CharacterPage, "OnIconClick", panel.CharacterPage.CharacterIconPrefab);
+            panel.CharacterPage.CharacterIconPrefab.gameObject.AddComponent<IndexName>().Prefix = "Icon";
             panel.BattleTeamPage.Slots = Enumerable.Range(0, 3).Select(i => (GeneralIcon)Prefabs.Build(typeof(GeneralIcon), "Slot_" + i, panel.BattleTeamPage.transform)).ToList();
+            for (int i = 0; i < 3; i++)
+                ArgButton.Wire(panel.BattleTeamPage.Slots[i].gameObject, panel, "SetTeamFocus", null, i.ToString());
             return root;
         }
     }

@@ -96,13 +96,13 @@ public class ActivityBattleRankUI : UnityEngine.MonoBehaviour
 		UGui.UIHelper.SetEnum(this.MyRank.FlagIcons, 2);
 		ManagerBundle.GameBundle.GetSpriteAsync(unitCharacter.Equip.Picture, E_BundleKind.Equips, this.MyRank.EquipIcon, true);
 		ManagerBundle.GameBundle.GetSpriteAsync(unitCharacter.Icon, E_BundleKind.Icon_Characters, this.MyRank.CharacterIcon, true);
+		UGui.UIHelper.SetActive(this.MyRank.LaurelIcon, false);
 		int count = ManagerSave.Player.MyActivityBattleRankingInfos.Count;
 		for (int i = 0; i < count; i++)
 		{
 			if (ManagerSave.Player.MyActivityBattleRankingInfos[i].ActivityBattleRankID == eventid)
 			{
 				UGui.UIHelper.SetText(this.MyRank.ScoreText, "Score:" + ManagerSave.Player.MyActivityBattleRankingInfos[i].ActivityBattleScore.ToString());
-				UGui.UIHelper.SetActive(this.MyRank.LaurelIcon, false);
 				if (ManagerSave.Player.MyActivityBattleRankingInfos[i].ActivityBattleRank > 0)
 				{
 					UGui.UIHelper.SetText(this.MyRank.RankText, "Rank:" + ManagerSave.Player.MyActivityBattleRankingInfos[i].ActivityBattleRank.ToString());
@@ -185,9 +185,7 @@ public class ActivityBattleRankUI : UnityEngine.MonoBehaviour
 				}
 			}
 		}
-		// This tests the number of events, not the entries for this event, so an event with zero
-		// entries keeps this text hidden.
-		UGui.UIHelper.SetActive(this.EmptyTopInfoText, count <= 0);
+		UGui.UIHelper.SetActive(this.EmptyTopInfoText, this.GetRankingCount(rank_id) <= 0);
 	}
 
 	/// <summary>
@@ -240,8 +238,7 @@ public class ActivityBattleRankUI : UnityEngine.MonoBehaviour
 		{
 			return;
 		}
-		// The throttle uses the time of the last success. A failed request sets no new time and
-		// does not clear IsRequesting.
+		// The throttle uses the time of the last success. A failed request sets no new time.
 		if (this.LastRequestTime.AddSeconds(this.NextMayRequestSec) > Util.DateTimeHelper.DateTimeNow)
 		{
 			return;
@@ -259,8 +256,8 @@ public class ActivityBattleRankUI : UnityEngine.MonoBehaviour
 					// and later overscrolls stop requesting.
 					this.CurrentMaxCount = this.GetRankingCount(this.CurrentEventId);
 				}
-				this.IsRequesting = false;
 			}
+			this.IsRequesting = false;
 		});
 	}
 

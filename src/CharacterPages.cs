@@ -28,6 +28,20 @@ public class CharacterPage : MonoBehaviour
         for (int i = 0; i < CharacterIcons.Count; i++)
             CharacterIcons[i].Refresh(new OwnerKindData { Kind = E_OwnerKind.Character, Id = ManagerSave.Player.Characters[i].DataID });
     }
+
+    /// <summary>
+    /// Puts the clicked character into the PvP team's focused slot; the first slot's member leads.
+    /// </summary>
+    public void OnIconClick(GeneralIcon inIcon)
+    {
+        PvpTeamPanel panel = GetComponentInParent<PvpTeamPanel>();
+        int slot = panel.BattleTeamPage.Slots.FindIndex(x => x.Focus);
+        if (slot < 0)
+            return;
+        BattleTeamData team = panel.TempTeam.CurrentTeam;
+        team.members[slot] = inIcon.Data.Id;
+        team.LeaderId = team.members[0];
+    }
 }
 
 /// <summary>

@@ -48,6 +48,17 @@ public class GeneralIcon : MonoBehaviour
                 UIHelper.SetText(TextName, material.Name);
                 ManagerBundle.GameBundle.GetSpriteAsync(material.IconID, E_BundleKind.Icon_Materials, ImageIcon);
                 break;
+            case E_OwnerKind.Item:
+                baseItem item = ManagerData.GameData.GetItem(Data.Id);
+                UIHelper.SetText(TextName, item.Name);
+                ManagerBundle.GameBundle.GetSpriteAsync(item.IconID, E_BundleKind.Icon_Items, ImageIcon);
+                break;
+            case E_OwnerKind.Equip:
+                ManagerBundle.GameBundle.GetSpriteAsync(ManagerData.GameData.GetEquip(Data.Id).IconID, E_BundleKind.Icon_Equips, ImageIcon);
+                break;
+            case E_OwnerKind.ShopItem:
+                ManagerBundle.GameBundle.GetSpriteAsync(ManagerData.GameData.GetShopItem(Data.Id).IconID, E_BundleKind.Icon_ShopItem, ImageIcon);
+                break;
             default:
                 ManagerBundle.GameBundle.GetSpriteAsync("Icon_" + Data.Kind, E_BundleKind.Icon_Others, ImageIcon);
                 break;

@@ -18,7 +18,7 @@ public class unitBattleInfo
     public int Exp;
     public int Coin;
     public int CreativePoint;
-    public bool Enable = true;
+    public bool Enable;
     public List<StarCondition> Stars = new List<StarCondition> { new StarCondition(), new StarCondition(), new StarCondition() };
     public List<baseGift> Drops = new List<baseGift>();
     public int[] Lotterys = new int[4];

@@ -173,7 +173,7 @@ namespace Tests
             Program.Run("tick 0.5");
             Assert.Equal("Idle", pet.AnimationName);
 
-            // The slime has no Atk2: the enemy's next action after Atk2 is Atk again.
+            // The enemy's next action after Atk2 is Atk again.
             Program.Run("click " + Chars + "EnemyEnum");
             var enemy = Program.Find(Chars + "EnemyPage/CharDetail/SkeleAnim").GetComponent<SkeletonAnimation>();
             Assert.Equal(0f, enemy.transform.localEulerAngles.y);

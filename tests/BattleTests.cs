@@ -130,6 +130,24 @@ namespace Tests
             Assert.Equal(new[] { 3, 30 }, new[] { GameServer.State["characters"][1].GetIntValue("level"), GameServer.State["characters"][1].GetIntValue("exp") });
         }
 
+        [Fact]
+        public void Victory_AnEntryWithoutAFighterIconDoesntHoldTheExit()
+        {
+            GameServer.On("/battle/end", r => { var a = GameServer.BattleEnd(r); a["characters"].Add(new JSONObject("{\"character_id\":0}")); return a; });
+            try
+            {
+                Screens.Open("BattleVictory");
+                Program.Run("tick 4");
+                Program.Run("click " + Page + "NextStepButton");
+                Program.Run("click " + Page + "NextStepButton");
+                Assert.False(Shown("UGui/BattleVictoryPanel"));
+            }
+            finally
+            {
+                GameServer.On("/battle/end", GameServer.BattleEnd);
+            }
+        }
+
         private (eLittleGameResult, int)? result;
 
         private void PlayTapGame()
@@ -162,6 +180,16 @@ namespace Tests
             Program.Run("click " + Game + "/ButtonReturn");
             Assert.Equal((eLittleGameResult.Perfect, 3), result);
             Assert.False(Shown(Game));
+        }
+
+        [Fact]
+        public void TapGame_EachCharactersSpineExportHoldsEveryAnimationPlayed()
+        {
+            foreach (int id in new[] { 1, 2, 3, 51, 52 })
+            {
+                var data = Resources.Load<SkeletonDataAsset>(ManagerInfo.SDataPath + ManagerData.GameData.GetCharacter(id).BattleMold.sData).GetSkeletonData(false);
+                Assert.All(System.Enum.GetNames(typeof(E_Anim)), a => Assert.NotNull(data.FindAnimation(a)));
+            }
         }
 
         [Fact]

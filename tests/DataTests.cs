@@ -264,6 +264,7 @@ namespace Tests
             Assert.Equal("Icon_Mat_2", ribbon.IconID);
             Assert.True(ribbon.Enable);
             Assert.False(GameData.GetMaterial(3).Enable);
+            Assert.Equal("", GameData.GetMaterial(99).Name);
 
             unitMaterial material = new unitMaterial();
             MaterialData packet = new MaterialData { material_id = 1, material_uuid = "u1", material_count = 3 };

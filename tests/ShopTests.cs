@@ -255,6 +255,7 @@ namespace Tests
             Assert.False(Shown(Detail + "GachaDetailContainer/Prize0/FocusObject"));
             Assert.True(Shown(Detail + "GachaDetailContainer/Prize2/FocusObject"));
             Assert.Equal(1, panel.DetailIcon.Data.Id);
+            Assert.Equal("Icon_Item_1|Fish Snack", panel.DetailIcon.ImageIcon.sprite.name + "|" + panel.DetailIcon.TextName.text);
         }
     }
 }

@@ -59,8 +59,8 @@ namespace Tests
             OpenChapter();
             Assert.Equal("Maple Forest|Chapter 1 The Quiet Woods|Something stirs among the trees.", Text(S + "StageLocalName") + "|" + Text(S + "ChapterName") + "|" + Text(S + "ChapterSlogan1"));
             Assert.Equal("Forest Road", Text(S + "StageEntry_0/NormalStageEntry/StageBattleName"));
-            Assert.Equal("Stage_Mission", Program.Find(S + "StageEntry_2/ImageType/MyImage").GetComponent<Image>().sprite.name);
-            Assert.Equal("Stage_Boss", Program.Find(S + "StageEntry_3/ImageType/MyImage").GetComponent<Image>().sprite.name);
+            Assert.Equal("Stage_Mission", Program.Find(S + "StageEntry_2/BossStageEntry/ImageType/MyImage").GetComponent<Image>().sprite.name);
+            Assert.Equal("Stage_Boss", Program.Find(S + "StageEntry_3/BossStageEntry/ImageType/MyImage").GetComponent<Image>().sprite.name);
             Assert.Equal("Crow King", Text(S + "StageEntry_3/BossStageEntry/StageBattleName"));
             Assert.Equal(new[] { true, false, true }, new[] { 1, 2, 3 }.Select(i => Shown(S + "StageEntry_1/NormalStageEntry/FinishedStar" + i)));
             Assert.Equal(new[] { true, true, false }, new[] { 0, 1, 2 }.Select(i => Shown(S + "StagePos_" + i)));
@@ -87,6 +87,7 @@ namespace Tests
             Assert.True(Shown(S + "StageEntry_0/BossStageEntry/FragmentFrame"));
             Program.Run("click " + S + "ButtonPrev");
             Assert.Equal("Maple Forest", Text(S + "StageLocalName"));
+            Assert.False(Program.Find(S + "StageEntry_0").GetComponent<StageEntryHandler>().ImageType.isActiveAndEnabled);
         }
 
         [Fact]
@@ -208,6 +209,31 @@ namespace Tests
         }
 
         [Fact]
+        public void Leaderboard_EmptyEventShowsTheNoticeAndNoLaurel_AFailedPageLetsTheNextLoad()
+        {
+            Screens.Open("ActivityBattleRank", "9002");
+            const string R = "UGui/ActivityBattleRankUI/";
+            Assert.True(Shown(R + "EmptyTopInfoText"));
+            Assert.Equal("Rank:-", Text(R + "MyRank/RankText"));
+            Assert.False(Shown(R + "MyRank/LaurelIcon"));
+
+            int calls = 0;
+            Screens.Open("ActivityBattleRank");
+            Server.GameServer.On("/activity/ranking_top", r => ++calls == 1 ? Server.GameServer.Error(1) : Server.GameServer.RankingTop(r));
+            try
+            {
+                Program.Run("drag " + R + "Scroll 0 -20");
+                Program.Run("click UGui/MessageBox/ButtonOk");
+                Program.Run("drag " + R + "Scroll 0 -20");
+                Assert.Equal(18, Program.Find(R.TrimEnd('/')).GetComponent<ActivityBattleRankUI>().RankInfos.Count);
+            }
+            finally
+            {
+                Server.GameServer.On("/activity/ranking_top", Server.GameServer.RankingTop);
+            }
+        }
+
+        [Fact]
         public void PvpTeam_ShowsPagesByTab_LocksFragments_AndSavesTheTeamOnClose()
         {
             Screens.Open("PvpTeamPanel");
@@ -218,12 +244,24 @@ namespace Tests
             Assert.Equal("Rex", Text("UGui/PvpTeamPanel/BattleTeamPage/Slot_1/TextName"));
             Assert.True(Shown("UGui/PvpTeamPanel/BattleTeamPage/Slot_0/FocusObject"));
 
-            var panel = CanvasControl.Instance.FindPanel<PvpTeamPanel>();
-            panel.TempTeam.CurrentTeam.LeaderId = 2;
+            // A slot's click focuses it; a character's click puts it there; the first slot leads.
+            Program.Run("click UGui/PvpTeamPanel/BattleTeamPage/Slot_1");
+            Program.Run("click " + B + "Character/ButtonPage");
+            Program.Run("click UGui/PvpTeamPanel/CharacterPage/Icon1");
+            Program.Run("click " + B + "TeamUp/ButtonPage");
+            Assert.Equal("Mochi", Text("UGui/PvpTeamPanel/BattleTeamPage/Slot_1/TextName"));
+            Program.Run("click " + B + "Character/ButtonPage");
+            Program.Run("click UGui/PvpTeamPanel/CharacterPage/Icon2");
             Program.Run("click " + B + "ButtonClose");
+            Assert.Equal("[2,1,0]", Server.GameServer.State["pvp_team"]["members"].ToString());
             Assert.Equal(2, Server.GameServer.State["pvp_team"].GetIntValue("LeaderId"));
             Assert.Equal(2, Player.PvpTeams.CurrentTeam.LeaderId);
             Assert.Equal("Rex", Text("UGui/PvpPreparePanel/TextLeader"));
+
+            // No leader shows no name.
+            Player.PvpTeams.CurrentTeam.LeaderId = 0;
+            CanvasControl.Instance.FindPanel<PvpPreparePanel>().RefreshTeamUI();
+            Assert.Equal("", Text("UGui/PvpPreparePanel/TextLeader"));
         }
 
         [Fact]
@@ -259,6 +297,7 @@ namespace Tests
             Flags.EventFlags.Add(102021);
             Assert.True(Flags.IsPassMainBattleEventLastStage());
             Assert.Equal(0, ManagerData.GameData.GetNewBattleInfo(0, eBattleDifficulty.Easy).ID);
+            Assert.False(ManagerData.GameData.GetNewBattleInfo(999, eBattleDifficulty.Easy).Enable);
             Assert.Empty(ManagerData.GameData.GetBattle(999).Waves);
         }
 

@@ -109,7 +109,8 @@ namespace ManagerData
         public static baseCharacter GetCharacter(int inId)
         {
             baseCharacter character;
-            Characters.TryGetValue(inId, out character);
+            if (!Characters.TryGetValue(inId, out character))
+                character.Init();
             return character;
         }
 
@@ -128,7 +129,8 @@ namespace ManagerData
         public static baseMaterial GetMaterial(int inId)
         {
             baseMaterial material;
-            Materials.TryGetValue(inId, out material);
+            if (!Materials.TryGetValue(inId, out material))
+                material.Init();
             return material;
         }
 

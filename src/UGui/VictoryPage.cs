@@ -263,9 +263,7 @@ namespace UGui
 
 		public void OnShowExpComplete()
 		{
-			// Completes once the count reaches the number of character entries from the server,
-			// not the number of icons. If these two counts differ, exit is enabled early or never.
-			if (++WaitShowCount >= BattleEndCharData.Count)
+			if (++WaitShowCount >= FighterIcon.Count)
 			{
 				IsWaitPerform = false;
 				CanExit = true;

@@ -11,7 +11,7 @@ namespace Server
 
 		/// <summary>{battle_id, difficulty, stars, exp, coin, creative_point, characters:[id]} → {player_creative_point,
 		/// coin, starreward, characters:[{character_id, character_level, character_exp, character_allexp}]}.</summary>
-		private static JSONObject BattleEnd(JSONObject request)
+		public static JSONObject BattleEnd(JSONObject request)
 		{
 			JSONObject flag = null;
 			foreach (JSONObject one in State["flags_battle"].list)

@@ -28,7 +28,7 @@ namespace Server
 
 		/// <summary>{event_id, start, count} → {list, is_max}: the rows of the state's "activity_ranking" from rank
 		/// start on; is_max once the last row is sent.</summary>
-		private static JSONObject RankingTop(JSONObject request)
+		public static JSONObject RankingTop(JSONObject request)
 		{
 			JSONObject board = Find(State["activity_ranking"], "rank_id", request.GetIntValue("event_id"));
 			int total = board == null ? 0 : board["list"].Count;
