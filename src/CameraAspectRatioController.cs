@@ -76,7 +76,7 @@ public class CameraAspectRatioController : MonoBehaviour
         else if (windowaspect > targetAspect)
         {
             // 枠が横に広いので、左右に余白ができるように幅を狭める
-            float align = 1.0f - targetAspect / windowaspect;
+            float align = (1.0f - targetAspect / windowaspect) * UnitWidth;
             // Example with no padding: a 2400x1080 screen gives windowaspect 2.22 against 16:9, so
             // align is 0.2, the view starts at 0.1 and is 0.8 wide.
             TargetCamera.rect = new Rect(UnitLeft + align / 2.0f, UnitBottom, UnitWidth - align, UnitHeight);
@@ -84,7 +84,7 @@ public class CameraAspectRatioController : MonoBehaviour
         else
         {
             // 枠が縦に長いので、上下に余白ができるように高さを狭める
-            float align = 1.0f - windowaspect / targetAspect;
+            float align = (1.0f - windowaspect / targetAspect) * UnitHeight;
             TargetCamera.rect = new Rect(UnitLeft, UnitBottom + align / 2.0f, UnitWidth, UnitHeight - align);
         }
     }

@@ -250,6 +250,27 @@ namespace Tests
             Program.Run("tick 0.1");
             Assert.Equal(new[] { "POST me/photos image=Screenshot.png message=Three stars!" }, FB.Posts);
             Assert.Equal(1, PlayerPrefs.GetInt("PublishPermissions"));
+
+            // Confirmed while another share box is open, the share waits frames until that box closes.
+            Program.Run("click VictoryPage/ButtonShare");
+            Program.Run("click VictoryPage/ButtonShare");
+            Program.Run("click UGui/MessageBox/ButtonOk");
+            Program.Run("tick 0.1");
+            Assert.Single(FB.Posts);
+            Program.Run("click UGui/MessageBox/ButtonOk");
+            Assert.Equal(3, FB.Posts.Count);
+        }
+
+        [Fact]
+        public void Letterbox_Is16To9InsideThePaddings()
+        {
+            Screens.Open("CameraAspectRatioController", "2400", "1080", "0", "200", "0", "200");
+            Rect r = GameObject.Find("Main Camera").GetComponent<Camera>().rect;
+            Assert.Equal(new[] { 240f, 0f, 1920f, 1080f }, new[] { r.x * 2400, r.y * 1080, r.width * 2400, r.height * 1080 }.Select(Mathf.Round));
+            Screens.Open("CameraAspectRatioController", "2048", "1536", "100", "0", "100", "0");
+            r = GameObject.Find("Main Camera").GetComponent<Camera>().rect;
+            Assert.Equal(new[] { 0f, 192f, 2048f, 1152f }, new[] { r.x * 2048, r.y * 1536, r.width * 2048, r.height * 1536 }.Select(Mathf.Round));
+            Screen.SetResolution(1920, 1080, true);
         }
     }
 }

@@ -196,7 +196,7 @@ namespace UnityEngine
                 case null: return Time.frameCount == startFrame;
                 case YieldInstruction y: return y.KeepWaiting;
                 case CustomYieldInstruction c: return c.keepWaiting;
-                default: return false;
+                default: return Time.frameCount == startFrame;
             }
         }
 
