@@ -59,7 +59,8 @@ namespace Host
                 var root = Prefabs.Build<PetInBase>("Pet");
                 root.AddComponent<SkeletonAnimation>();
                 root.AddComponent<MeshRenderer>();
-                root.AddComponent<PetWanderScript>();
+                var wander = root.AddComponent<PetWanderScript>();
+                wander.RanmdomPlayAnim = wander.IsNeedRandomY = true;
                 var pet = root.GetComponent<PetInBase>();
                 pet.MoodIcon.Icons = MoodIcons();
                 pet.VisitReward.sprite = Sprite.Named("Icon_Gift");

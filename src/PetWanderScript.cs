@@ -59,18 +59,17 @@ public class PetWanderScript : MonoBehaviour , IDragHandler,IBeginDragHandler, I
 	private Vector3 newPosition;
 	private void RandomNewPosition () 
 	{
-		float tmpX = 0;
+		float tmpX = transform.localPosition.x;
         if (IsNeedRandomX)
         {
             tmpX = Random.Range(WanderRangeX_Min, WanderRangeX_Max);
         }
-		float tmpY = 0;
+		float tmpY = transform.localPosition.y;
 		if(IsNeedRandomY)
 		{
 			tmpY = Random.Range(WanderRangeY_Min, WanderRangeY_Max);
 		}
         
-		// An axis left unrandomised targets 0, not the current position.
 		newPosition = new Vector2(tmpX,tmpY);
 		
 		Vector3 scale = Scale;

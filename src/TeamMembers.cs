@@ -18,7 +18,7 @@ public class TeamMembers : MonoBehaviour
     private PetInBase _friendMember;
 
     /// <summary>
-    /// One pet a character id (0 is an empty slot): the player's character, or the table's. The pets already there
+    /// One pet a character id (0 is an empty slot): the player's character, or the table's (always in a friend's room). The pets already there
     /// stay where they are; with inDirectRefresh all are made anew.
     /// </summary>
     public void SetTeamMembers(List<int> inTeam, bool inDirectRefresh)
@@ -35,7 +35,7 @@ public class TeamMembers : MonoBehaviour
         {
             if (id == 0)
                 continue;
-            unitCharacter character = ManagerSave.Player.FindCharacter(id);
+            unitCharacter character = GetComponentInParent<FriendPetRoomPanel>() == null ? ManagerSave.Player.FindCharacter(id) : null;
             if (character == null)
             {
                 character = new unitCharacter();

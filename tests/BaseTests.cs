@@ -168,6 +168,11 @@ namespace Tests
             Vector3 dropped = pet.transform.localPosition;
             Assert.Equal(4.5f, dropped.x);
             Assert.InRange(dropped.y, -1.5f - 1, -1.5f + 1);
+            pet.Wander.IsNeedRandomY = pet.Wander.RanmdomPlayAnim = false;   // walks then keep the pet's height
+            pet.Wander.idletimeMin = pet.Wander.idletimeMax = 0.1f;
+            Program.Run("tick 20");
+            Assert.NotEqual(dropped.x, pet.transform.localPosition.x);
+            Assert.Equal(dropped.y, pet.transform.localPosition.y, 3);
 
             pet.Wander.SetStopWander(true);
             bool done = false;
@@ -223,6 +228,7 @@ namespace Tests
             Assert.Equal(new[] { false, true, true, false }, new[] { "Wall/101", "Wall/102", "Floor/201", "Floor/202" }.Select(x => Shown(P + "DecorationManager/" + x)));
             Assert.Equal(new[] { "Toy_Ball", "Toy_Bed" }, Program.Find(P + "ToyPlaceRoot").GetComponentsInChildren<Image>().Select(i => i.sprite.name));
             Assert.True(Shown(P + "TeamMembers/Pet_2") && Shown(P + "TeamMembers/Pet_1"));
+            Assert.Equal("Mood_Worse", Sprite(P + "TeamMembers/Pet_1/MoodIcon/MyImage"));   // the table's, not my Pet_1's
 
             Assert.False(Shown(P + "ButtonEventListRoot/PrefabButtonEvent(Clone)"));
             Program.Run("tick 1");
