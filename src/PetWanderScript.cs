@@ -312,9 +312,9 @@ public class PetWanderScript : MonoBehaviour , IDragHandler,IBeginDragHandler, I
 		// walk.
 		aimCanvasPoint.x = Mathf.Clamp(aimCanvasPoint.x, WanderRangeX_Min, WanderRangeX_Max);
 		aimCanvasPoint.y = Mathf.Clamp(aimCanvasPoint.y, WanderRangeY_Min, WanderRangeY_Max);
-		// Adds a random vertical jitter of up to 1 unit each drag event, which can push y outside
-		// the clamped range.
-		aimCanvasPoint.y += Random.Range(-1f, 1f);
+		// Adds a random vertical jitter of up to 1 unit each drag event, kept within the clamped
+		// range.
+		aimCanvasPoint.y = Mathf.Clamp(aimCanvasPoint.y + Random.Range(-1f, 1f), WanderRangeY_Min, WanderRangeY_Max);
 		
 		transform.localPosition = aimCanvasPoint;
 	}

@@ -93,6 +93,14 @@ namespace Tests
             Assert.Equal("x500", Texts(detail + "PrizeContainer", "TextCount"));
             Assert.False(Shown(detail + "ButtonObject"));
             Assert.Equal("010", Marks(list, "RectFocus"));
+
+            // A member obtained while the album is open counts when the team page shows again.
+            var tama = new unitCharacter();
+            tama.SetData(3);
+            Player.Characters.Add(tama);
+            Program.Run("click " + Chars + "PetEnum");
+            Program.Run("click " + Chars + "ComboEnum");
+            Assert.Equal("2/2|2/2|1/1", Texts(list, "ProgressText"));
         }
 
         [Fact]

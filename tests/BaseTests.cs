@@ -164,10 +164,13 @@ namespace Tests
             Program.Run("tick 6");
             Assert.NotEqual(start, pet.transform.localPosition);
 
-            Program.Run("drag " + Pets + "Pet_1 50 50");
+            for (int i = 0; i < 8; i++)   // the drop's jitter stays within the room
+            {
+                Program.Run("drag " + Pets + "Pet_1 50 50");
+                Assert.InRange(pet.transform.localPosition.y, -1.5f - 1, -1.5f);
+            }
             Vector3 dropped = pet.transform.localPosition;
             Assert.Equal(4.5f, dropped.x);
-            Assert.InRange(dropped.y, -1.5f - 1, -1.5f + 1);
             pet.Wander.IsNeedRandomY = pet.Wander.RanmdomPlayAnim = false;   // walks then keep the pet's height
             pet.Wander.idletimeMin = pet.Wander.idletimeMax = 0.1f;
             Program.Run("tick 20");
@@ -253,8 +256,10 @@ namespace Tests
             Screens.Open("MainGameBasePanel");
             Player.GetFriend("10002").IsShiny = 1;
             var friend = Server.GameServer.State["friends"][0];
+            friend["room"].RemoveField("applydecorations");   // a room with no decorations still opens
             CanvasControl.Instance.ShowPanel<FriendPetRoomPanel>(FriendPetRoomPanel.Name).ShowPanel(friend["room"], "10002", "Kuro", 1);
             Program.Run("tick 1");
+            Assert.Equal("Kuro's room", Program.Find("UGui/FriendPetRoomPanel/FriendName").GetComponent<Text>().text);
             Assert.False(Shown("UGui/FriendPetRoomPanel/ButtonEventListRoot/PrefabButtonEvent(Clone)"));
 
             JSONObject answer = null;

@@ -131,12 +131,20 @@ namespace Tests
         }
 
         [Fact]
-        public void Victory_AnEntryWithoutAFighterIconDoesntHoldTheExit()
+        public void Victory_EntriesOutOfIconOrderOrWithoutAnIcon_PairByCharacter_DontHoldTheExit()
         {
-            GameServer.On("/battle/end", r => { var a = GameServer.BattleEnd(r); a["characters"].Add(new JSONObject("{\"character_id\":0}")); return a; });
+            GameServer.On("/battle/end", r =>
+            {
+                var a = GameServer.BattleEnd(r);
+                a["characters"].list.Reverse();
+                a["characters"][1].SetField("character_level", 10);   // character 1 reaches the second talent
+                a["characters"].Add(new JSONObject("{\"character_id\":0}"));
+                return a;
+            });
             try
             {
                 Screens.Open("BattleVictory");
+                Assert.Equal(new[] { 1 }, Object.FindObjectOfType<VictoryPage>().GetTalentUnlockList());
                 Program.Run("tick 4");
                 Program.Run("click " + Page + "NextStepButton");
                 Program.Run("click " + Page + "NextStepButton");

@@ -78,6 +78,10 @@ namespace Tests
         public void FacebookLink_SaveBoundToAnotherAccount_ShowsTheErrorAndKeepsTheButton()
         {
             Screens.Open("SystemPanel");
+            FB.Declines = true;   // a cancelled sign-in leaves the button to try again
+            Program.Run("click UGui/SystemPanel/FacebookConnectBtn");
+            Assert.True(Program.Find("UGui/SystemPanel/FacebookConnectBtn").GetComponent<Button>().IsInteractable());
+            FB.Declines = false;
             Server.GameServer.State.SetField("account", "someone-else");
             Server.GameServer.State.SetField("account_type", "1");
             Program.Run("click UGui/SystemPanel/FacebookConnectBtn");

@@ -52,8 +52,9 @@ namespace UGui
 			UIHelper.SetActive(FinishObject, albumFlag);
 			UIHelper.SetActive(ExclamationImage , blExclamation);
 
-			// For the same team, the icons, title, progress text and fill are not rebuilt.
-			if (IconData.ID == inData.ID)
+			// For the same team with no member obtained since, the icons, title, progress text and
+			// fill are not rebuilt.
+			if (IconData.ID == inData.ID && IconList.TrueForAll(x => x.IsExist == ManagerSave.Player.CheckCharacter(x.CharID)))
 			    return blExclamation ;
 
 			IconData = inData;

@@ -29,7 +29,7 @@ namespace UGui
 			}
 
 			// 焦點設在最後一個劇情
-			AlbumStoryUnit[] items= FindObjectsOfType<AlbumStoryUnit>();
+			AlbumStoryUnit[] items= Container.GetComponentsInChildren<AlbumStoryUnit>();
 			if( items != null && items.Length > 0 )
 			{
 				items[ items.Length-1 ].SetFocus( true );

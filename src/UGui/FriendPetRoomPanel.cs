@@ -254,10 +254,15 @@ namespace UGui
         }
 
         /// <summary>
-        /// Listed parts are only shown; none are hidden here.
+        /// Listed parts are only shown; none are hidden here. Null data shows none.
         /// </summary>
         public void RefreshRoomPart(JSONObject inPartJson)
         {
+            if (inPartJson == null)
+            {
+                return;
+            }
+
             for (int idx = 0; idx < inPartJson.Count; idx++)
             {
                 int partId = inPartJson[idx].IntNum;

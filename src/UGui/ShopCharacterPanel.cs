@@ -101,10 +101,12 @@ namespace UGui
 
 			ManagerBundle.GameBundle.GetSpriteAsync(Character.Picture, E_BundleKind.Characters, ImageCharacter, true);
 			ManagerBundle.GameBundle.GetSpriteAsync(Character.ArtName, E_BundleKind.ArtNickName, ImageName, true);
-			// Setting the scrollbar fires its change event; the flag makes that one event be
-			// ignored so the level is set only by the line below.
+			// Setting the scrollbar fires its change event when the value changes; the flag makes
+			// that one event be ignored so the level is set only by the line below, and is cleared
+			// after in case no event fired.
 			_scrollbarSkipChange = true;
 			ScrollbarLevel.value = 0f;
+			_scrollbarSkipChange = false;
 			_currentLevel = 1;
 			RefreshInfo();
 
@@ -201,6 +203,7 @@ namespace UGui
 			_currentLevel = Mathf.Clamp(++_currentLevel, 1, Character.MaxLevel);
 			_scrollbarSkipChange = true;
 			ScrollbarLevel.value = (_currentLevel - 1) / range;
+			_scrollbarSkipChange = false;
 			RefreshInfo();
 		}
 
@@ -216,6 +219,7 @@ namespace UGui
 			_currentLevel = Mathf.Clamp(--_currentLevel, 1, Character.MaxLevel);
 			_scrollbarSkipChange = true;
 			ScrollbarLevel.value = (_currentLevel - 1) / range;
+			_scrollbarSkipChange = false;
 			RefreshInfo();
 		}
 

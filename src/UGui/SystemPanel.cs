@@ -164,7 +164,7 @@ namespace UGui
 
         private void AuthCallback(Facebook.Unity.ILoginResult result)
         {
-            UIHelper.SetInteractable(FacebookConnectBtn, false);
+            UIHelper.SetInteractable(FacebookConnectBtn, !Facebook.Unity.FB.IsLoggedIn);
             if (Facebook.Unity.FB.IsLoggedIn)
             {
                 var aToken = Facebook.Unity.AccessToken.CurrentAccessToken;

@@ -294,6 +294,7 @@ namespace UGui
 			BattleEndCharData = new List<BattleEndCharacterData>();
 			CharList = new List<unitCharacter>();
 			WaitShowCount = 0;
+			CreativeNum = CoinNum = CrystalNum = 0;
 			UIHelper.SetActive(ContinueObject, false);
 		}
 
@@ -315,8 +316,7 @@ namespace UGui
 		}
 
 		/// <summary>
-		/// A null json leaves the point counts from the previous Show unchanged, because Reset does
-		/// not clear them.
+		/// A null json leaves the point counts at the zero that Reset set.
 		/// </summary>
 		void Decode(JSONObject inJson)
 		{
@@ -372,9 +372,8 @@ namespace UGui
 			List<int> unlockList = new List<int>();
 			for (int i = 0; i < CharList.Count; i++)
 			{
-				// Pairs CharList[i] with FighterIcon[i], so this assumes the character list and
-				// the icons share the same order and count.
-				BattleEndCharacterData tempData = BattleEndCharData.Find(x => x.character_id == FighterIcon[i].GetFighterID());
+				// Each character is paired with its own server entry, whatever the order of the icons.
+				BattleEndCharacterData tempData = BattleEndCharData.Find(x => x.character_id == CharList[i].DataID);
 				bool unlock = CharList[i].AnyTalentUnlocked(CharList[i].Level, tempData.character_level);
                 if (unlock)
                 {
@@ -402,7 +401,7 @@ namespace UGui
 				int charterAllCount;
 				Util.EventHelper.GetStarCount(chapterIndex, out charterGetCount, out charterAllCount, eBattleDifficulty.Easy);
 
-				for (int i = 0; i < TempStar.Length; i++)
+				for (int i = 0; i < TempStar.Length && i < ManagerTempInfo.Temp.NewBattleCache.BattleStarArray.Length; i++)
 				{
 					if (TempStar[i] && !ManagerTempInfo.Temp.NewBattleCache.BattleStarArray[i])
 					{
@@ -424,13 +423,12 @@ namespace UGui
 				{
 					EffectUI.Play(StarTrans[0].transform.position, () =>
 					{
-						// Each tween targets the next value, but all of them start together on the
-						// same slider. For example, with 3 of 10 stars and 2 new, two tweens run
-						// at once toward 0.3 and 0.4.
+						// Each tween fills one more star after the one before it. For example, with
+						// 3 of 10 stars and 2 new, the slider goes to 0.4, then to 0.5.
 						for (int i = 0; i < addCount; i++)
 						{
-							float fillValue = (float)(charterGetCount + i) / charterAllCount;
-							DOTween.To(() => StarSlider.value, x => StarSlider.value = x, fillValue, StarEffectTime).SetEase(Ease.Linear);
+							float fillValue = (float)(charterGetCount + i + 1) / charterAllCount;
+							DOTween.To(() => StarSlider.value, x => StarSlider.value = x, fillValue, StarEffectTime).SetEase(Ease.Linear).SetDelay(i * StarEffectTime);
 						}
 
 						UIHelper.SetText(CtartCount, (charterGetCount + addCount).ToString() + "/" + charterAllCount.ToString());

@@ -162,6 +162,7 @@ namespace Util
             tex.Apply();
 
             byte[] screenshot = tex.EncodeToPNG();
+            Object.Destroy(tex);
 
             var wwwForm = new WWWForm();
             wwwForm.AddBinaryData("image", screenshot, "Screenshot.png");

@@ -71,8 +71,13 @@ namespace ZalviMex
                 }
             }
 
-            // Range with int arguments excludes the maximum, so the index stays within skillList;
-            // if no talent is Initiative the count is zero and the indexing below throws.
+            // When no talent is Initiative, the normal attack ID is returned instead.
+            if (skillList.Count == 0)
+            {
+                return fighter.NormalAttackID;
+            }
+
+            // Range with int arguments excludes the maximum, so the index stays within skillList.
             rndIndex = UnityEngine.Random.Range(0, skillList.Count);
             return fighter.Talents[skillList[rndIndex]].ID;
         }

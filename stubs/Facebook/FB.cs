@@ -1,6 +1,7 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity): a sign-in that signs in one test user
-// (FB.TestUserId, from the FB_TEST_USER_ID setting) with the permissions asked for, and Graph API posts
-// that are recorded in FB.Posts, not sent. A new scene signs out and clears the record.
+// (FB.TestUserId, from the FB_TEST_USER_ID setting) with the permissions asked for, or is cancelled when a
+// test sets FB.Declines, and Graph API posts that are recorded in FB.Posts, not sent. A new scene signs out
+// and clears the record.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -45,8 +46,10 @@ namespace Facebook.Unity
         public static string TestUserId = Environment.GetEnvironmentVariable("FB_TEST_USER_ID") ?? "100000000000001";
         /// <summary>Graph API calls made: "METHOD path field=value ...".</summary>
         public static readonly List<string> Posts = new List<string>();
+        /// <summary>Set by a test: the user cancels the sign-in.</summary>
+        public static bool Declines;
 
-        static FB() { EngineLoop.OnReset += () => { AccessToken.CurrentAccessToken = null; Posts.Clear(); }; }
+        static FB() { EngineLoop.OnReset += () => { AccessToken.CurrentAccessToken = null; Posts.Clear(); Declines = false; }; }
 
         public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
 
@@ -54,9 +57,10 @@ namespace Facebook.Unity
 
         public static void LogInWithPublishPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null) { LogIn(permissions, callback); }
 
-        /// <summary>The test user accepts: the token holds what it held before and the permissions asked for.</summary>
+        /// <summary>The test user accepts, unless a test set Declines: the token holds what it held before and the permissions asked for.</summary>
         private static void LogIn(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
+            if (Declines) { callback?.Invoke(new Result { Cancelled = true, RawResult = "{\"cancelled\":true}" }); return; }
             var held = IsLoggedIn ? AccessToken.CurrentAccessToken.Permissions : Enumerable.Empty<string>();
             AccessToken.CurrentAccessToken = new AccessToken(TestUserId, held.Union(permissions ?? Enumerable.Empty<string>()));
             callback?.Invoke(new Result
