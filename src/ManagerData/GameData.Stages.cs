@@ -15,27 +15,14 @@ namespace ManagerData
 
         private static void LoadStages()
         {
-            foreach (JSONObject row in ReadJson("Tables/OldBattle").list)
-            {
-                baseBattle battle = new baseBattle();
-                battle.Init();
-                object boxed = battle;
-                JsonUtility.FromJsonOverwrite(row.ToString(), boxed);
-                battle = (baseBattle)boxed;
+            foreach (baseBattle battle in ReadRows("Tables/OldBattle", () => { baseBattle first = new baseBattle(); first.Init(); return first; }))
                 Battles[battle.ID] = battle;
-            }
 
             StarRewards.Clear();
             StarRewards.AddRange(ReadRows<baseStarReward>("Tables/StarReward"));
 
-            foreach (JSONObject row in ReadJson("Tables/Mission").list)
-            {
-                baseMission mission = new baseMission();
-                mission.Init();
-                object boxed = mission;
-                JsonUtility.FromJsonOverwrite(row.ToString(), boxed);
-                Missions[((baseMission)boxed).ID] = (baseMission)boxed;
-            }
+            foreach (baseMission mission in ReadRows("Tables/Mission", () => { baseMission first = new baseMission(); first.Init(); return first; }))
+                Missions[mission.ID] = mission;
         }
 
         private static List<baseEvent> MainBattleEvents()

@@ -20,13 +20,9 @@ namespace ManagerData
         public static void Load()
         {
             EditorLocalizeData characterTexts = new EditorLocalizeData(ReadText("Tables/CharacterLocalize"));
-            foreach (JSONObject row in ReadJson("Tables/Character").list)
+            foreach (baseCharacter row in ReadRows("Tables/Character", () => { baseCharacter first = new baseCharacter(); first.Init(); return first; }))
             {
-                baseCharacter character = new baseCharacter();
-                character.Init();
-                object boxed = character;
-                JsonUtility.FromJsonOverwrite(row.ToString(), boxed);
-                character = (baseCharacter)boxed;
+                baseCharacter character = row;
                 character.LocalizeName = characterTexts.GetMessage(character.KeyName);
                 character.LocalizeArtTitle = characterTexts.GetMessage(character.KeyArtTitle);
                 character.LocalizeDescription = characterTexts.GetMessage(character.KeyDescription);
@@ -81,6 +77,22 @@ namespace ManagerData
             List<T> rows = new List<T>();
             foreach (JSONObject row in ReadJson(inPath).list)
                 rows.Add(JsonUtility.FromJson<T>(row.ToString()));
+            return rows;
+        }
+
+        /// <summary>
+        /// The rows, each read over the value inFirst gives (a row's Init defaults). The value is boxed, so a
+        /// struct row is overwritten and not a copy of it.
+        /// </summary>
+        public static List<T> ReadRows<T>(string inPath, System.Func<T> inFirst)
+        {
+            List<T> rows = new List<T>();
+            foreach (JSONObject row in ReadJson(inPath).list)
+            {
+                object boxed = inFirst();
+                JsonUtility.FromJsonOverwrite(row.ToString(), boxed);
+                rows.Add((T)boxed);
+            }
             return rows;
         }
 
