@@ -4,7 +4,7 @@ using System;
 /// An equipment table row: its icon, picture and element.
 /// </summary>
 [Serializable]
-public partial struct baseEquip
+public struct baseEquip
 {
     public int ID;
     public string IconID;
@@ -12,19 +12,19 @@ public partial struct baseEquip
     public E_Property Property;
 }
 
-public partial struct baseItem
+/// <summary>
+/// An equipment piece by table id and level.
+/// </summary>
+public class unitEquip
 {
-    public string IconID;
-    public string Name;
-}
+    public int DataID;
+    public int Level = 1;
 
-public partial class unitEquip
-{
+    public void Equip_SetInfo(int inDataID)
+    {
+        DataID = inDataID;
+    }
+
     public E_Property Property => ManagerData.GameData.GetEquip(DataID).Property;
     public string Picture => ManagerData.GameData.GetEquip(DataID).Picture;
-}
-
-public partial class unitCharacter
-{
-    public string Icon => Info.IconID;
 }

@@ -1,7 +1,9 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// A character: its table row, level, training and equipment.
 /// </summary>
-public partial class unitCharacter
+public class unitCharacter
 {
     public baseCharacter Info;
     public int Level { get; set; } = 1;
@@ -19,26 +21,69 @@ public partial class unitCharacter
     {
         Character_SetInfo(inDataID);
     }
-}
 
-/// <summary>
-/// An equipment piece by table id and level.
-/// </summary>
-public partial class unitEquip
-{
-    public int DataID;
-    public int Level = 1;
+    public string Icon => Info.IconID;
+    public string Picture { get { return Info.PictureID; } }
+    public string ArtName { get { return Info.ArtName; } }
+    public int MaxLevel { get { return Info.MaxLevel; } }
+    public string LeaderTitle { get { return Info.LeaderTitle; } }
+    public int LeaderSKillId { get { return Info.LeaderSkillID; } }
+    public eLeaderSkill LeaderSkill { get { return Info.LeaderSkill; } }
+    public float[] LeaderPara { get { return Info.LeaderSkillPara; } }
 
-    public void Equip_SetInfo(int inDataID)
+    /// <summary>
+    /// The leader skill of the skill table (LeaderSKillId &gt; 0).
+    /// </summary>
+    public baseSkill LeaderSkillData { get { return ManagerData.GameData.GetSkill(LeaderSKillId); } }
+
+    /// <summary>
+    /// The talents at their levels, in the table's order.
+    /// </summary>
+    public List<unitSkill> TalentsAllInfo
     {
-        DataID = inDataID;
+        get
+        {
+            List<unitSkill> talents = new List<unitSkill>();
+            for (int i = 0; i < Info.TalentID.Length; i++)
+                talents.Add(new unitSkill { Info = ManagerData.GameData.GetSkill(Info.TalentID[i]), Level = Info.TalentLevel[i] });
+            return talents;
+        }
+    }
+
+    public bool IsEquiped
+    {
+        get { return Equip != null && Equip.DataID > 0; }
+    }
+
+    /// <summary>
+    /// How the pet feels in the base.
+    /// </summary>
+    public ECharMood Mood { get; set; }
+
+    public eCreatureType CreatureType
+    {
+        get { return Info.CreatureType; }
+    }
+
+    /// <summary>
+    /// Whether a talent unlocks between the two levels: talent i unlocks at the parameter "TalentUnlockLevel_i".
+    /// </summary>
+    public bool AnyTalentUnlocked(int inOldLevel, int inNewLevel)
+    {
+        for (int i = 0; i < Info.TalentID.Length; i++)
+        {
+            int level = ManagerData.GameData.GetParameterInt("TalentUnlockLevel_" + i, 0);
+            if (level > inOldLevel && level <= inNewLevel)
+                return true;
+        }
+        return false;
     }
 }
 
 /// <summary>
 /// A battle AI by its mold (priority set).
 /// </summary>
-public partial class unitAI
+public class unitAI
 {
     public int Mold;
 

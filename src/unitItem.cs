@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// An owned item: its table id and how many the player holds.
 /// </summary>
-public partial class unitItem
+public class unitItem
 {
     public int DataID;
     public int OwnerCount;
@@ -13,18 +13,11 @@ public partial class unitItem
 /// An item table row.
 /// </summary>
 [Serializable]
-public partial struct baseItem
+public struct baseItem
 {
     public int ID;
-}
-
-/// <summary>
-/// A skill table row.
-/// </summary>
-[Serializable]
-public partial class baseSkill
-{
-    public int ID;
+    public string IconID;
+    public string Name;
 }
 
 /// <summary>
@@ -36,11 +29,4 @@ public struct baseElement
     public E_OwnerKind Kind;
     public int DataID;
     public int CheckValue;
-}
-
-/// <summary>
-/// A skill owned by a character.
-/// </summary>
-public partial class unitSkill
-{
 }

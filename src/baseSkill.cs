@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -9,8 +10,13 @@ public enum E_Skill_Startup
     Passive,
 }
 
-public partial class baseSkill
+/// <summary>
+/// A skill table row.
+/// </summary>
+[Serializable]
+public class baseSkill
 {
+    public int ID;
     public string Name;
     public E_Skill_Startup SkillStartup;
     /// <summary>
@@ -28,7 +34,10 @@ public partial class baseSkill
     }
 }
 
-public partial class unitSkill
+/// <summary>
+/// A skill owned by a character.
+/// </summary>
+public class unitSkill
 {
     public baseSkill Info;
     public int Level = 1;

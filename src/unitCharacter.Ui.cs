@@ -1,7 +1,0 @@
-public partial class unitCharacter
-{
-    public bool IsEquiped
-    {
-        get { return Equip != null && Equip.DataID > 0; }
-    }
-}
