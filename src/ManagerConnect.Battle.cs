@@ -1,10 +1,15 @@
 using System;
 using System.Collections.Generic;
 
+public static partial class ManagerConnect
+{
+    public static ConnectBattle Battle = new ConnectBattle();
+}
+
 /// <summary>
-/// Battle requests (the group is ManagerConnect.Battle).
+/// Battle requests.
 /// </summary>
-public partial class ConnectBattle
+public class ConnectBattle
 {
     /// <summary>
     /// Ends a won battle: its stars, the rewards of its difficulty and the player's fighters. The answer holds the
@@ -27,5 +32,13 @@ public partial class ConnectBattle
         json.AddField("creative_point", inBattle.CreativePoint);
         json.AddField("characters", characters);
         ManagerConnect.JsonConnect("/battle/end", json, inCallback);
+    }
+
+    /// <summary>
+    /// Claims a chapter's star reward ({id}): the answer holds the reward.
+    /// </summary>
+    public void BattleGetStarReward(JSONObject inJson, Action<JSONObject> inCallback)
+    {
+        ManagerConnect.JsonConnect("/battle/star_reward", inJson, inCallback);
     }
 }

@@ -4,6 +4,7 @@ using ZalviMex.NetworkData;
 
 public static partial class ManagerConnect
 {
+    public static ConnectShop Shop = new ConnectShop();
     public static ConnectGacha Gacha = new ConnectGacha();
 
     private static ConnectIap _iap;
@@ -27,7 +28,10 @@ public static partial class ManagerConnect
     }
 }
 
-public partial class ConnectShop
+/// <summary>
+/// Shop requests.
+/// </summary>
+public class ConnectShop
 {
     /// <summary>
     /// Buys a product at its table price; the server checks it. On success the save holds the goods (the answer's
@@ -49,6 +53,26 @@ public partial class ConnectShop
             ManagerSave.Player.FriendCoin = response.friend_coin;
             if (inProduct.TicketId > 0)
                 ManagerSave.Player.FindTicket(inProduct.TicketId).Count = response.ticket_count;
+            inCallback(true, response);
+        });
+    }
+
+    /// <summary>
+    /// Buys one ticket at the price the player was shown; the server checks it. On success the save holds the
+    /// ticket and the currencies after paying; on an error the box shows it and the callback gets false when it
+    /// closes.
+    /// </summary>
+    public void RequestBuyTicket(int inTicketId, int inPrice, Action<bool, ResponseBuyTicket> inCallback)
+    {
+        JSONObject json = new JSONObject(JSONObject.Type.OBJECT);
+        json.AddField("ticket_id", inTicketId);
+        json.AddField("price", inPrice);
+        ManagerConnect.JsonConnect("/shop/buy_ticket", json, _value =>
+        {
+            if (!ManagerInfo.ServerCallbackCheck(LocalizeManager.Instance.GetMessage("MessageBox_Title_Notice"), _value, () => inCallback(false, null)))
+                return;
+            ResponseBuyTicket response = JsonUtility.FromJson<ResponseBuyTicket>(_value.ToString());
+            ManagerSave.GameSave.SetBuyTicket(response);
             inCallback(true, response);
         });
     }

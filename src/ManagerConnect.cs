@@ -1,11 +1,12 @@
 using System;
 
 /// <summary>
-/// The game's server requests, one group a field (Login, ...). Each area adds its groups in its own part.
+/// The game's server requests, one group a field (Login, ...); each other part holds a group and its field.
 /// </summary>
 public static partial class ManagerConnect
 {
     public static ConnectLogin Login = new ConnectLogin();
+    public static ConnectRevision Revision = new ConnectRevision();
 
     /// <summary>
     /// Sends a path and its JSON body to the game server and calls back with the answer.
@@ -21,7 +22,7 @@ public static partial class ManagerConnect
 /// <summary>
 /// Login requests.
 /// </summary>
-public partial class ConnectLogin
+public class ConnectLogin
 {
     /// <summary>
     /// The answer holds the player's id and save, and the server time.
@@ -29,5 +30,27 @@ public partial class ConnectLogin
     public void DoLogin(JSONObject inJson, Action<JSONObject> inCallback)
     {
         ManagerConnect.JsonConnect("/login", inJson, inCallback);
+    }
+
+    /// <summary>
+    /// Binds the player to the account {acc, pwd, type} (type 1: Facebook).
+    /// </summary>
+    public void DoAccountRegister(JSONObject inJson, Action<JSONObject> inCallback)
+    {
+        ManagerConnect.JsonConnect("/login/account_register", inJson, inCallback);
+    }
+}
+
+/// <summary>
+/// Account requests.
+/// </summary>
+public class ConnectRevision
+{
+    /// <summary>
+    /// Sets the quick password {acc, pwd} that moves the account to another device.
+    /// </summary>
+    public void SetFastPwd(JSONObject inJson, Action<JSONObject> inCallback)
+    {
+        ManagerConnect.JsonConnect("/revision/set_fast_pwd", inJson, inCallback);
     }
 }

@@ -8,7 +8,7 @@ public static partial class ManagerConnect
 /// <summary>
 /// Friend requests.
 /// </summary>
-public partial class ConnectFriend
+public class ConnectFriend
 {
     /// <summary>
     /// The friend visiting today: {visit:{id, flag (0 while the gift is unclaimed), leader, name}}; visit is empty
