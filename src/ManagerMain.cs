@@ -1,11 +1,12 @@
 using System;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// The game's start: it loads the tables and logs in to fill the save, and holds the settings. GameMain is null
 /// until it is made.
 /// </summary>
-public partial class ManagerMain : MonoBehaviour
+public class ManagerMain : MonoBehaviour
 {
     public static ManagerMain GameMain;
 
@@ -48,5 +49,21 @@ public partial class ManagerMain : MonoBehaviour
             ServerTimeOffset = DateTimeOffset.FromUnixTimeSeconds(_value["server_time"].LongNum).UtcDateTime - DateTime.UtcNow;
             ManagerSave.GameSave.SetLoginData(_value);
         });
+    }
+
+    /// <summary>
+    /// Loads the scene; GameMain stays, as it is kept through scene loads.
+    /// </summary>
+    public void ChangeScene(E_Scene inScene, string inParam)
+    {
+        SceneManager.LoadScene(inScene.ToString());
+    }
+
+    /// <summary>
+    /// Loads an event's scene (a battle's or a mission's map) by its scenery id.
+    /// </summary>
+    public void ChangeEventScene(string inSceneryID)
+    {
+        SceneManager.LoadScene(inSceneryID);
     }
 }
