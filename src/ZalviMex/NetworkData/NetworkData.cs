@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 namespace ZalviMex.NetworkData
 {
@@ -17,12 +16,29 @@ namespace ZalviMex.NetworkData
     }
 
     /// <summary>
-    /// A battle team: the leader and the member ids.
+    /// A request's error: Code 0 is none.
+    /// </summary>
+    public class NetworkError
+    {
+        public int Code;
+
+        public bool IsError
+        {
+            get { return Code != 0; }
+        }
+    }
+
+    /// <summary>
+    /// The answer to a ticket purchase: the ticket as the player now holds it, and the player's currencies.
     /// </summary>
     [Serializable]
-    public class BattleTeamData
+    public class ResponseBuyTicket
     {
-        public int LeaderId;
-        public List<int> members = new List<int>();
+        public int ticket_id;
+        public int ticket_count;
+        public int buy_count;
+        public int coin;
+        public int crystal;
+        public int friend_coin;
     }
 }

@@ -3,26 +3,6 @@ using System.Collections.Generic;
 
 namespace ZalviMex.NetworkData
 {
-    public partial class TeamsData
-    {
-        /// <summary>
-        /// A copy with its own team, to edit before saving.
-        /// </summary>
-        public TeamsData Clone()
-        {
-            return new TeamsData { CurrentTeam = new BattleTeamData { LeaderId = CurrentTeam.LeaderId, members = new List<int>(CurrentTeam.members) } };
-        }
-    }
-
-    /// <summary>
-    /// The answer to a team save: the team as the server keeps it.
-    /// </summary>
-    [Serializable]
-    public class ResponseSaveTeamup
-    {
-        public BattleTeamData pvp_team;
-    }
-
     /// <summary>
     /// One row of an activity's ranking: the player, the leader shown and the score.
     /// </summary>
