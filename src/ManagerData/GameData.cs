@@ -5,8 +5,8 @@ namespace ManagerData
 {
     /// <summary>
     /// The game's tables, shipped under Resources/Tables and read by the readers their rows have. Each table's
-    /// localized texts are in its own `Key;Text` file. Other areas add their tables in their own part of this
-    /// class, through ReadText, ReadJson and ReadCsv.
+    /// localized texts are in its own `Key;Text` file. The other parts of this class hold a table or a few each,
+    /// read through ReadText, ReadJson and ReadCsv.
     /// </summary>
     public static partial class GameData
     {
