@@ -1,5 +1,5 @@
 // The host's UI core: the scene's canvas (CanvasControl), the message box prefab, and the message-box helpers'
-// screen. Area builders can use Board for a BaseZalviMexPanel's page buttons.
+// screen. The other screens' builders can use Board for a BaseZalviMexPanel's page buttons.
 using System;
 using System.Collections.Generic;
 using System.Linq;

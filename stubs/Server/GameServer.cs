@@ -1,6 +1,6 @@
 // Stand-in for the game's server: one plain in-process server that answers each request path the client sends,
 // from the request and a small player state read from the starting save (StartingSave.json beside the program).
-// Each area adds its paths in its own partial file: `static readonly bool _x = On("/path", Handler);`.
+// Each partial file adds its paths: `static readonly bool _x = On("/path", Handler);`.
 using System;
 using System.Collections.Generic;
 using System.IO;
