@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// A battle cleared at a difficulty, with the stars won (three).
 /// </summary>
 [Serializable]
-public partial class BattleFlag
+public class BattleFlag
 {
     public int BattleID;
     public eBattleDifficulty Difficulty;

@@ -5,7 +5,7 @@ using ZalviMex.NetworkData;
 /// <summary>
 /// The game's shared settings and the checks of the server's answers.
 /// </summary>
-public static partial class ManagerInfo
+public static class ManagerInfo
 {
     /// <summary>
     /// Resources folder of the Spine data.

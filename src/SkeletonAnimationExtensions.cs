@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// The game's ways of playing a SkeletonAnimation.
 /// </summary>
-public static partial class SkeletonAnimationExtensions
+public static class SkeletonAnimationExtensions
 {
     /// <summary>
     /// Sets the skeleton asset and skin, builds it and plays the animation.

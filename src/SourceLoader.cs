@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Loads an object's art (its Spine asset).
 /// </summary>
-public partial class SourceLoader : MonoBehaviour
+public class SourceLoader : MonoBehaviour
 {
     public enum E_SourceType
     {

@@ -14,7 +14,7 @@ public enum E_TutorialFlag
 /// <summary>
 /// The tutorials: which the player has finished (the save's flags), and the one started.
 /// </summary>
-public partial class TutorialManager : MonoBehaviour
+public class TutorialManager : MonoBehaviour
 {
     public E_TutorialFlag? Running { get; private set; }
 

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// them all. Its texts are the shared strings AlbumTeam_{ID}_Title and AlbumTeam_{ID}_Description.
 /// </summary>
 [Serializable]
-public partial class baseAlbumTeam
+public class baseAlbumTeam
 {
     public int ID;
     public List<int> TeamList = new List<int>();

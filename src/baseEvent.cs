@@ -2,7 +2,7 @@
 /// An event of the event table: a story or stage node.
 /// </summary>
 [System.Serializable]
-public partial struct baseEvent
+public struct baseEvent
 {
     public int ID;
     public int BattleID;

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// (percent) and the prize tables.
 /// </summary>
 [Serializable]
-public partial struct baseLottery
+public struct baseLottery
 {
     public int ID;
     public bool Enable;

@@ -14,7 +14,7 @@ public enum E_ShopItemEffect
 /// long it works (ShopTime, seconds).
 /// </summary>
 [Serializable]
-public partial class baseShopItem
+public class baseShopItem
 {
     public int ID;
     public string KeyDescription;
@@ -35,7 +35,7 @@ public partial class baseShopItem
 /// <summary>
 /// A shop item by its table row.
 /// </summary>
-public partial class unitShopItem
+public class unitShopItem
 {
     public baseShopItem Info;
 

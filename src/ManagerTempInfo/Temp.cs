@@ -1,10 +1,9 @@
 namespace ManagerTempInfo
 {
     /// <summary>
-    /// What the screens hand on to each other: the battle being played and the chosen event. Other areas add
-    /// their caches in their own part.
+    /// What the screens hand on to each other: the battle being played and the chosen event.
     /// </summary>
-    public static partial class Temp
+    public static class Temp
     {
         public static BattleCache NewBattleCache = new BattleCache();
         public static EventCache EventCache = new EventCache();
@@ -13,7 +12,7 @@ namespace ManagerTempInfo
     /// <summary>
     /// The battle being played.
     /// </summary>
-    public partial class BattleCache
+    public class BattleCache
     {
         public int BattleID;
         public int EventID;
@@ -27,7 +26,7 @@ namespace ManagerTempInfo
     /// <summary>
     /// The chosen event (stage).
     /// </summary>
-    public partial class EventCache
+    public class EventCache
     {
         public int EventID;
 

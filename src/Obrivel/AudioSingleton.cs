@@ -8,7 +8,7 @@ namespace Obrivel
     /// The game's music and sounds, played through Master Audio: one BGM playlist at a time, and pooled sounds by
     /// their audio object's name.
     /// </summary>
-    public partial class AudioSingleton : Singleton<AudioSingleton>
+    public class AudioSingleton : Singleton<AudioSingleton>
     {
         /// <summary>
         /// The BGM playing.

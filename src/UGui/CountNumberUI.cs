@@ -6,7 +6,7 @@ namespace UGui
     /// <summary>
     /// A number on a text: set at once, or counted to over Duration seconds.
     /// </summary>
-    public partial class CountNumberUI : MonoBehaviour
+    public class CountNumberUI : MonoBehaviour
     {
         public Text TextNumber;
         public float Duration = 0.5f;

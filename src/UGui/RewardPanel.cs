@@ -7,7 +7,7 @@ namespace UGui
     /// <summary>
     /// Shows a reward, one line a gift; the callback runs when it is closed.
     /// </summary>
-    public partial class RewardPanel : BaseUiPanel
+    public class RewardPanel : BaseUiPanel
     {
         public const string Name = "UGuiPrefabs/RewardPanel";
 

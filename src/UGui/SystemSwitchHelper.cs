@@ -25,7 +25,7 @@ namespace UGui
     /// <summary>
     /// The features' locks: a feature is open once the save's switches hold it.
     /// </summary>
-    public static partial class SystemSwitchHelper
+    public static class SystemSwitchHelper
     {
         public static bool IsLock(eSystemSwitchType inType)
         {

@@ -6,7 +6,7 @@ namespace UGui
     /// <summary>
     /// A ticket the player holds.
     /// </summary>
-    public partial class TicketUI : MonoBehaviour
+    public class TicketUI : MonoBehaviour
     {
         public Image ImageIcon;
 

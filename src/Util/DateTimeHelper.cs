@@ -9,7 +9,7 @@ namespace Util
     /// game started, carried on by the app's own clock (Time.realtimeSinceStartup), so the device's clock can't
     /// move it.
     /// </summary>
-    public static partial class DateTimeHelper
+    public static class DateTimeHelper
     {
         private static ManagerMain _main;
         private static DateTime _startTime;

@@ -6,7 +6,7 @@ namespace Util
     /// The game's frameworks (the tutorial, ...): components of one object, each added when first asked for.
     /// A message sent to it (SendMessage) reaches every framework.
     /// </summary>
-    public partial class FrameworkManager : MonoBehaviour
+    public class FrameworkManager : MonoBehaviour
     {
         private static FrameworkManager _instance;
 

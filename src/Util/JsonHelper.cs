@@ -5,7 +5,7 @@ namespace Util
     /// <summary>
     /// Server JSON to the game's data classes (their fields, as Unity serializes them).
     /// </summary>
-    public static partial class JsonHelper
+    public static class JsonHelper
     {
         public static T JSONObjectToObject<T>(JSONObject inJson)
         {

@@ -7,7 +7,7 @@ namespace ZalviMex
     /// <summary>
     /// The album's rules: what is unlocked, what shows first, which teams have a prize to claim.
     /// </summary>
-    public static partial class AlbumHelper
+    public static class AlbumHelper
     {
         /// <summary>
         /// Every member of the team owned (at least one member), and its prize not claimed yet.

@@ -18,7 +18,7 @@ namespace ZalviMex.NetworkData
     /// A reward in a server answer: {"gifts":[{kind, id, count}]}.
     /// </summary>
     [Serializable]
-    public partial class RewardData
+    public class RewardData
     {
         public List<RewardGift> gifts = new List<RewardGift>();
 
