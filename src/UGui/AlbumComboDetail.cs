@@ -37,8 +37,8 @@ namespace UGui
 		{
 			// The prize button is updated before the same-team early return, so it reflects the
 			// claim state even when the team is unchanged.
-			bool CheckIsMayGetPrize = ZalviMex.AlbumHelper.IsCompleteAndMayGetPrize( inData );
-			UIHelper.SetActive(ButtonObject, CheckIsMayGetPrize);
+			bool tMayGetPrize = ZalviMex.AlbumHelper.IsCompleteAndMayGetPrize( inData );
+			UIHelper.SetActive(ButtonObject, tMayGetPrize);
 
 			// IconData must already be non-null on the first call, because its ID is read here.
 			if (IconData.ID == inData.ID)
@@ -47,9 +47,9 @@ namespace UGui
 			IconData = inData;
 			//TeamList
 			IconList = Container.GetComponentsInChildren(IconTemplate, IconData.TeamList.Count);
-			for (int inIdx = 0; inIdx < IconList.Count; inIdx++)
+			for (int i = 0; i < IconList.Count; i++)
 			{
-				IconList[inIdx].Refresh(IconData.TeamList[inIdx]);
+				IconList[i].Refresh(IconData.TeamList[i]);
 			}
 			//PrizeList
 			Icons = PrizeContainer.GetComponentsInChildren<GeneralIcon>(IconPrefab, inData.PrizeList.Count);
@@ -62,7 +62,7 @@ namespace UGui
 				tOData.Id = tPrizeData.ID;
 				tOData.Count= tPrizeData.Count;
 				tOData.CharacterExp = null;
-				tIcon.Refresh((object)tOData);
+				tIcon.Refresh(tOData);
 			}
 			//文字
 			UIHelper.SetText(TitleText, inData.Title);
