@@ -31,10 +31,10 @@ namespace UGui
 			for (int i = 0; i < UnitList.Count; i++)
 			{
 				//可領獎的隊伍留在上方，其餘顯示時移至底下
-				bool tIsComplete = UnitList[i].Refresh(tDataList[i]);
+				bool tMayGetPrize = UnitList[i].Refresh(tDataList[i]);
 				// Units returning false are moved to the end in visiting order. Teams with a
 				// claimable reward therefore stay at the front in table order.
-				if (tIsComplete == false) 
+				if (tMayGetPrize == false) 
 					UnitList[i].transform.SetAsLastSibling();
 			}
 			// 收集進度

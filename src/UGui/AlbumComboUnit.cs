@@ -40,11 +40,11 @@ namespace UGui
 			var MonsCount = inData.TeamList.Count > 0 ? inData.TeamList.Count : 1;
             // Complete requires every member owned and at least one owned, so an empty team is
             // never complete.
-            var BoolcompleteRect = ( count == MonsCount && count > 0 );
+            var isComplete = ( count == MonsCount && count > 0 );
             var albumFlag = ManagerSave.Flags.HasAlbumFlag(eAlbumType.Combo, inData.ID);
 			// The alert shows when the team is complete but its reward flag is not yet set; this
 			// same value drives sorting in the list.
-			var blExclamation = BoolcompleteRect && !albumFlag;
+			var blExclamation = isComplete && !albumFlag;
 
 			// Progress and finish states are set before the early return, so they stay current for
 			// an unchanged team.
@@ -60,16 +60,16 @@ namespace UGui
 			IconData = inData;
 			//TeamList
 			IconList = Container.GetComponentsInChildren(IconTemplate, IconData.TeamList.Count);
-			for (int inIdx = 0; inIdx < IconList.Count; inIdx++)
+			for (int i = 0; i < IconList.Count; i++)
 			{
-				IconList[inIdx].Refresh(IconData.TeamList[inIdx]);
+				IconList[i].Refresh(IconData.TeamList[i]);
 			}
 			//文字
 			UIHelper.SetText(TitleText, inData.Title);
 			// 進度
 			UIHelper.SetText(ProgressText, string.Format(strProgressFormat, count, MonsCount));
 			// For example, 2 of 3 members owned gives a fill of about 0.667.
-			UIHelper.SetFillAmount(ProgressImage, (float)count / (float)MonsCount);
+			UIHelper.SetFillAmount(ProgressImage, (float)count / MonsCount);
 			return blExclamation;
 		}
 		/// <summary>
