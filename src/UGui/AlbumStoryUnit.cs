@@ -81,7 +81,7 @@ namespace UGui
             var tConversationData = ManagerData.GameData.GetConversation(tEvent.ConversationID[0]);
             // The opening conversation plays only for a positive ID of Talk type; otherwise the
             // flow goes straight to the ending conversation.
-            if (tEvent.ConversationID[0] > 0 && (int)tConversationData.TType == (int)eTalkType.Talk)
+            if (tEvent.ConversationID[0] > 0 && tConversationData.TType == eTalkType.Talk)
             {
                 var tPanel = CanvasControl.Instance.ShowPanel<TalkPanel>("UGuiPrefabs/TalkPanel", null);
                 // Invoke looks up the method by its string name, so renaming PlayEndConversation
@@ -90,7 +90,7 @@ namespace UGui
             }
             else
             {
-                PlayEndConversation();;
+                PlayEndConversation();
             }
 			// The album is hidden right away; RecoveryReplay reopens it at the end of the chain.
 			CanvasControl.Instance.HidePanel<AlbumPanel>();
@@ -102,7 +102,7 @@ namespace UGui
 		{
 			var tData = ManagerData.GameData.GetEvent(EventId);
 			var tConversationData = ManagerData.GameData.GetConversation(tData.ConversationID[1]);
-			if (tData.ConversationID[1] > 0 && (int)tConversationData.TType == (int)eTalkType.Talk)
+			if (tData.ConversationID[1] > 0 && tConversationData.TType == eTalkType.Talk)
 			{
 				var tPanel = CanvasControl.Instance.ShowPanel<TalkPanel>("UGuiPrefabs/TalkPanel", null);
 				tPanel.Play(tData.ConversationID[1], ()=> { RecoveryReplay(); });
