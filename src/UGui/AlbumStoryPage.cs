@@ -15,17 +15,17 @@ namespace UGui
 		public GameObject Container;
 		public AlbumChapterUnit ChapterUnit;
 		#endregion
-		protected List<AlbumChapterUnit> DataList;
+		protected List<AlbumChapterUnit> UnitList;
 		/// <summary>
 		/// 刷新。
 		/// </summary>
 		public void Refresh()
 		{
 			List<AlbumStoryTableData> dataList = AlbumStoryTableData.DataSource.Datas;
-			DataList = Container.GetComponentsInChildren(ChapterUnit, dataList.Count);
-			for (int i = 0; i < DataList.Count; i++)
+			UnitList = Container.GetComponentsInChildren(ChapterUnit, dataList.Count);
+			for (int i = 0; i < UnitList.Count; i++)
 			{
-				DataList[i].Refresh(dataList[i]);
+				UnitList[i].Refresh(dataList[i]);
 			}
 
 			// 焦點設在最後一個劇情
