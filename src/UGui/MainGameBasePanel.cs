@@ -316,7 +316,7 @@ namespace UGui
             if (panel != null)
             {
                 // Opens the album on page 3.
-                panel.SetDefaultPage(3);
+                panel.SetDefaultPage((int)AlbumPanel.eAlbumPage.Character);
             }
         }
 
@@ -413,12 +413,12 @@ namespace UGui
                     {
                         return;
                     }
-                    Dictionary<string, object> dic1 = new Dictionary<string, object>();
-                    dic1.Add("fun", "loudlyPublic");
-                    Dictionary<string, object> dic2 = new Dictionary<string, object>();
-                    dic2.Add("message", result);
-                    dic1.Add("args", dic2);
-                    manager.Socket.Emit("cmd", SendMessageCallback, dic1);
+                    Dictionary<string, object> command = new Dictionary<string, object>();
+                    command.Add("fun", "loudlyPublic");
+                    Dictionary<string, object> commandArgs = new Dictionary<string, object>();
+                    commandArgs.Add("message", result);
+                    command.Add("args", commandArgs);
+                    manager.Socket.Emit("cmd", SendMessageCallback, command);
                 }, string.Empty);
             }
         }
@@ -666,8 +666,8 @@ namespace UGui
                 var str = PlayerPrefs.GetString(inKey);
                 var obj = new JSONObject(str, -2, false, false);
                 var timeobj = obj["time"].str;
-                var db = DateTimeHelper.GetDateTime(timeobj);
-                var timeSpan = DateTimeHelper.DateTimeNow.Subtract(db);
+                var expiry = DateTimeHelper.GetDateTime(timeobj);
+                var timeSpan = DateTimeHelper.DateTimeNow.Subtract(expiry);
                 // A positive span means the expiry has passed. Zero or negative means the cache is
                 // still valid.
                 if (timeSpan.TotalSeconds > 0)
