@@ -166,7 +166,7 @@ namespace UGui
             // pending.
             inButton.SetActive(false);
 
-            ManagerConnect.Friend.FriendShiny(VisitFriendId, (callback) =>
+            ManagerConnect.Friend.FriendShiny(VisitFriendId, (reply) =>
             {
                 // Marks the cached friend record as claimed, so the local state matches the
                 // server.
@@ -176,9 +176,9 @@ namespace UGui
                     data.IsShiny = 1;
                 }
 
-                if (callback.HasField("reward"))
+                if (reply.HasField("reward"))
                 {
-                    RewardData rewardData = JsonHelper.JSONObjectToObject<RewardData>(callback["reward"]);
+                    RewardData rewardData = JsonHelper.JSONObjectToObject<RewardData>(reply["reward"]);
                     if (rewardData != null)
                     {
                         RewardPanel rewardPanel = CanvasControl.Instance.ShowPanel<RewardPanel>(RewardPanel.Name);
@@ -191,7 +191,7 @@ namespace UGui
 
                         // The reward is stored only when it parsed, the same condition that shows
                         // the reward panel.
-                        ManagerSave.Player.UpdateReward(callback["reward"], new LogParam()
+                        ManagerSave.Player.UpdateReward(reply["reward"], new LogParam()
                         {
                             Event = string.Empty,
                             Action = "FriendShiny",
@@ -266,7 +266,7 @@ namespace UGui
             for (int idx = 0; idx < inPartJson.Count; idx++)
             {
                 int partId = inPartJson[idx].IntNum;
-                this.DecorationManager.Show((int)partId);
+                this.DecorationManager.Show(partId);
             }
         }
 
