@@ -315,7 +315,7 @@ namespace UGui
             var panel = CanvasControl.Instance.ShowPanel<AlbumPanel>("UGuiPrefabs/AlbumPanel", null);
             if (panel != null)
             {
-                // Opens the album on page 3.
+                // Opens the album on its character page.
                 panel.SetDefaultPage((int)AlbumPanel.eAlbumPage.Character);
             }
         }
