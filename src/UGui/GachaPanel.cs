@@ -112,15 +112,15 @@ namespace UGui
 				UIHelper.SetText(this.GachaSlogan1Text, _data.GachaSlogan1);
 				UIHelper.SetText(this.GachaSlogan2Text, _data.GachaSlogan2);
 				this.GachaMutiShotCountText.text = _data.MutiShotCount + LocalizeManager.Instance.GetMessage("GachaPanel_MutiShotButtonText");
-				string text = string.Empty;
+				string info = string.Empty;
 				// The same buffer is passed to both checks only for the return values; the built
 				// text is thrown away here.
-				bool active = this.CheckDoOneShot(ref text);
-				bool active2 = this.CheckDoMutiShot(ref text);
-				UIHelper.SetInteractable(this.OneShotButton, active);
-				UIHelper.SetInteractable(this.MutiShotButton, active2);
-				UIHelper.SetEnum(this.GachaOneShotCostTextColor, (!active) ? 1 : 0, true);
-				UIHelper.SetEnum(this.GachaMutiShotCostTextColor, (!active2) ? 1 : 0, true);
+				bool canOneShot = this.CheckDoOneShot(ref info);
+				bool canMutiShot = this.CheckDoMutiShot(ref info);
+				UIHelper.SetInteractable(this.OneShotButton, canOneShot);
+				UIHelper.SetInteractable(this.MutiShotButton, canMutiShot);
+				UIHelper.SetEnum(this.GachaOneShotCostTextColor, (!canOneShot) ? 1 : 0, true);
+				UIHelper.SetEnum(this.GachaMutiShotCostTextColor, (!canMutiShot) ? 1 : 0, true);
 				if (_data.CostType == E_CostKind.Coin)
 				{
 					// "{0:0,0}" pads zero to "00", so a plain "{0}" is used when the balance is 0
@@ -145,10 +145,10 @@ namespace UGui
 				// The dates are stored as 12-digit strings such as "202401311530", which displays
 				// as "2024/01/31 15:30". ParseExact throws on any other shape.
 				IFormatProvider provider = new CultureInfo("zh-TW", true);
-				DateTime dateTime = DateTime.ParseExact(_data.DateStart, "yyyyMMddHHmm", provider);
-				this.StartDateText.text = dateTime.ToString("yyyy/MM/dd HH:mm");
-				DateTime dateTime2 = DateTime.ParseExact(_data.DateEnd, "yyyyMMddHHmm", provider);
-				this.EndDateText.text = dateTime2.ToString("yyyy/MM/dd HH:mm");
+				DateTime startDate = DateTime.ParseExact(_data.DateStart, "yyyyMMddHHmm", provider);
+				this.StartDateText.text = startDate.ToString("yyyy/MM/dd HH:mm");
+				DateTime endDate = DateTime.ParseExact(_data.DateEnd, "yyyyMMddHHmm", provider);
+				this.EndDateText.text = endDate.ToString("yyyy/MM/dd HH:mm");
 			}
 			else
 			{
@@ -166,19 +166,19 @@ namespace UGui
 			{
 				if (this.Data.CostType == E_CostKind.Coin)
 				{
-					bool flag = FrameworkManager.GetFramework<TutorialManager>().IsTutorialFinished(E_TutorialFlag.Gacha);
-					info += ((!flag) ? ("<color=#FF0000>" + LocalizeManager.Instance.GetMessage("GachaPanel_FirstShot") + "</color>") : ("<color=#FF0000>" + this.Data.OnShotCostValue + LocalizeManager.Instance.GetMessage("OwnerKind_5") + "</color>"));
+					bool isTutorialFinished = FrameworkManager.GetFramework<TutorialManager>().IsTutorialFinished(E_TutorialFlag.Gacha);
+					info += ((!isTutorialFinished) ? ("<color=#FF0000>" + LocalizeManager.Instance.GetMessage("GachaPanel_FirstShot") + "</color>") : ("<color=#FF0000>" + this.Data.OnShotCostValue + LocalizeManager.Instance.GetMessage("OwnerKind_5") + "</color>"));
 					info += LocalizeManager.Instance.GetMessage("GachaPanel_AskDoGachaOneShot");
 					// Before the gacha tutorial is finished the first draw is shown as a first
 					// shot and is allowed whatever the balance.
-					return ManagerSave.Player.PlayerCoin >= this.Data.OnShotCostValue || !flag;
+					return ManagerSave.Player.PlayerCoin >= this.Data.OnShotCostValue || !isTutorialFinished;
 				}
 				if (this.Data.CostType == E_CostKind.Crystal)
 				{
-					bool flag2 = FrameworkManager.GetFramework<TutorialManager>().IsTutorialFinished(E_TutorialFlag.Gacha);
-					info += ((!flag2) ? ("<color=#FF0000>" + LocalizeManager.Instance.GetMessage("GachaPanel_FirstShot") + "</color>") : ("<color=#FF0000>" + this.Data.OnShotCostValue + LocalizeManager.Instance.GetMessage("OwnerKind_6") + "</color>"));
+					bool isTutorialFinished = FrameworkManager.GetFramework<TutorialManager>().IsTutorialFinished(E_TutorialFlag.Gacha);
+					info += ((!isTutorialFinished) ? ("<color=#FF0000>" + LocalizeManager.Instance.GetMessage("GachaPanel_FirstShot") + "</color>") : ("<color=#FF0000>" + this.Data.OnShotCostValue + LocalizeManager.Instance.GetMessage("OwnerKind_6") + "</color>"));
 					info += LocalizeManager.Instance.GetMessage("GachaPanel_AskDoGachaOneShot");
-					return ManagerSave.Player.PlayerCrystal >= this.Data.OnShotCostValue || !flag2;
+					return ManagerSave.Player.PlayerCrystal >= this.Data.OnShotCostValue || !isTutorialFinished;
 				}
 				if (this.Data.CostType == E_CostKind.FriendCoin)
 				{
@@ -273,22 +273,22 @@ namespace UGui
 
 		private List<baseLottery> GetActiveGachaData()
 		{
-			List<baseLottery> list = new List<baseLottery>();
+			List<baseLottery> activeGacha = new List<baseLottery>();
 			IFormatProvider provider = new CultureInfo("zh-TW", true);
 			List<baseLottery> realGacha = ManagerData.GameData.GetRealGacha();
 			for (int i = 0; i < realGacha.Count; i++)
 			{
-				DateTime dateTime = DateTime.ParseExact(realGacha[i].DateStart, "yyyyMMddHHmm", provider);
-				DateTime dateTime2 = DateTime.ParseExact(realGacha[i].DateEnd, "yyyyMMddHHmm", provider);
-				double num = (ManagerMain.GameMain.ServerTime - dateTime).TotalSeconds;
+				DateTime startDate = DateTime.ParseExact(realGacha[i].DateStart, "yyyyMMddHHmm", provider);
+				DateTime endDate = DateTime.ParseExact(realGacha[i].DateEnd, "yyyyMMddHHmm", provider);
+				double secondsSinceStart = (ManagerMain.GameMain.ServerTime - startDate).TotalSeconds;
 				// An entry is active from its start time, inclusive, up to its end time,
 				// exclusive, judged by server time rather than device time.
-				if (num >= 0.0 && (ManagerMain.GameMain.ServerTime - dateTime2).TotalSeconds < 0.0)
+				if (secondsSinceStart >= 0.0 && (ManagerMain.GameMain.ServerTime - endDate).TotalSeconds < 0.0)
 				{
-					list.Add(realGacha[i]);
+					activeGacha.Add(realGacha[i]);
 				}
 			}
-			return list;
+			return activeGacha;
 		}
 
 		public void OnSelectGachaButtonClicked(GachKindInfo selected)
@@ -306,13 +306,13 @@ namespace UGui
 			UIAudioHelper.Play(eAudioType.Enter);
 			if (this.FocusGacha != null)
 			{
-				string text = LocalizeManager.Instance.GetMessage("GachaPanel_AskDoGachaStart");
-				if (this.FocusGacha.CheckDoOneShot(ref text))
+				string askText = LocalizeManager.Instance.GetMessage("GachaPanel_AskDoGachaStart");
+				if (this.FocusGacha.CheckDoOneShot(ref askText))
 				{
 					// During the tutorial a single draw skips the confirmation dialog.
 					if (FrameworkManager.GetFramework<TutorialManager>().IsTutorialFinished(E_TutorialFlag.Gacha))
 					{
-						MessageBox.ShowConfirmMessage(LocalizeManager.Instance.GetMessage("GachaPanel_Title"), text, delegate(bool result)
+						MessageBox.ShowConfirmMessage(LocalizeManager.Instance.GetMessage("GachaPanel_Title"), askText, delegate(bool result)
 						{
 							if (result)
 							{
@@ -336,10 +336,10 @@ namespace UGui
 			UIAudioHelper.Play(eAudioType.Enter);
 			if (this.FocusGacha != null)
 			{
-				string text = LocalizeManager.Instance.GetMessage("GachaPanel_AskDoGachaStart");
-				if (this.FocusGacha.CheckDoMutiShot(ref text))
+				string askText = LocalizeManager.Instance.GetMessage("GachaPanel_AskDoGachaStart");
+				if (this.FocusGacha.CheckDoMutiShot(ref askText))
 				{
-					MessageBox.ShowConfirmMessage(LocalizeManager.Instance.GetMessage("GachaPanel_Title"), text, delegate(bool result)
+					MessageBox.ShowConfirmMessage(LocalizeManager.Instance.GetMessage("GachaPanel_Title"), askText, delegate(bool result)
 					{
 						if (result)
 						{
@@ -382,26 +382,26 @@ namespace UGui
 				{
 					FrameworkManager.GetFramework<TutorialManager>().FinishTutorial(E_TutorialFlag.Gacha);
 				}
-				E_CostKind intNum = (E_CostKind)_callback["cost_type"].IntNum;
-				int intValue = _callback.GetIntValue(new string[]
+				E_CostKind costKind = (E_CostKind)_callback["cost_type"].IntNum;
+				int costValue = _callback.GetIntValue(new string[]
 				{
 					"cost_coin"
 				});
 				// The amount spent comes from the server reply, not the local table, and is taken
 				// from the currency the server names.
-				if (intNum == E_CostKind.Coin)
+				if (costKind == E_CostKind.Coin)
 				{
-					ManagerSave.Player.PlayerCoin -= intValue;
+					ManagerSave.Player.PlayerCoin -= costValue;
 				}
-				else if (intNum == E_CostKind.Crystal)
+				else if (costKind == E_CostKind.Crystal)
 				{
-					ManagerSave.Player.PlayerCrystal -= intValue;
+					ManagerSave.Player.PlayerCrystal -= costValue;
 				}
-				else if (intNum == E_CostKind.FriendCoin)
+				else if (costKind == E_CostKind.FriendCoin)
 				{
-					ManagerSave.Player.FriendCoin -= intValue;
+					ManagerSave.Player.FriendCoin -= costValue;
 				}
-				Singleton<Obrivel.GoogleAnalyticsSingleton>.Instance.LogEvent(eTrackerEvent.Gacha.ToString(), this.FocusGacha.GachaID.ToString(), string.Format("{0}{1}", intNum.ToString(), action.ToString()), (long)intValue);
+				Singleton<Obrivel.GoogleAnalyticsSingleton>.Instance.LogEvent(eTrackerEvent.Gacha.ToString(), this.FocusGacha.GachaID.ToString(), string.Format("{0}{1}", costKind.ToString(), action.ToString()), (long)costValue);
 				// The panel refreshes before the rewards are applied; _next shows any balance
 				// change from the rewards.
 				this.Refresh(false);
