@@ -246,7 +246,7 @@ namespace UGui
 			// top.
 			float y = (!_isRePos) ? this.GachaKindContainer.transform.localPosition.y : 0f;
 			List<baseLottery> activeGachaData = this.GetActiveGachaData();
-			this.GachaKindInfos = GameObjectExtensions.GetComponentsInChildren<GachKindInfo>(this.GachaKindContainer.gameObject, this.GachaKindPrefab, activeGachaData.Count);
+			this.GachaKindInfos = this.GachaKindContainer.gameObject.GetComponentsInChildren<GachKindInfo>(this.GachaKindPrefab, activeGachaData.Count);
 			for (int i = 0; i < this.GachaKindInfos.Count; i++)
 			{
 				// The first entry gets the focus only when none is set. A stale focus from a
@@ -360,8 +360,7 @@ namespace UGui
 			{
 				inspectPanel.Refresh(true);
 			}
-			baseLottery gacha = ManagerData.GameData.GetGacha(this.FocusGacha.GachaID);
-			this.FocusGacha.RefreshGachaData(gacha);
+			this.FocusGacha.RefreshGachaData(ManagerData.GameData.GetGacha(this.FocusGacha.GachaID));
 		}
 
 		/// <summary>
@@ -383,10 +382,7 @@ namespace UGui
 					FrameworkManager.GetFramework<TutorialManager>().FinishTutorial(E_TutorialFlag.Gacha);
 				}
 				E_CostKind costKind = (E_CostKind)_callback["cost_type"].IntNum;
-				int costValue = _callback.GetIntValue(new string[]
-				{
-					"cost_coin"
-				});
+				int costValue = _callback.GetIntValue("cost_coin");
 				// The amount spent comes from the server reply, not the local table, and is taken
 				// from the currency the server names.
 				if (costKind == E_CostKind.Coin)
@@ -401,7 +397,7 @@ namespace UGui
 				{
 					ManagerSave.Player.FriendCoin -= costValue;
 				}
-				Singleton<Obrivel.GoogleAnalyticsSingleton>.Instance.LogEvent(eTrackerEvent.Gacha.ToString(), this.FocusGacha.GachaID.ToString(), string.Format("{0}{1}", costKind.ToString(), action.ToString()), (long)costValue);
+				Singleton<Obrivel.GoogleAnalyticsSingleton>.Instance.LogEvent(eTrackerEvent.Gacha.ToString(), this.FocusGacha.GachaID.ToString(), string.Format("{0}{1}", costKind.ToString(), action.ToString()), costValue);
 				// The panel refreshes before the rewards are applied; _next shows any balance
 				// change from the rewards.
 				this.Refresh(false);
