@@ -20,7 +20,7 @@ namespace UGui
         /// </summary>
         public void Refresh(int systemopentype)
         {
-            UIHelper.SetEnum(SystemEnumIcon, (int)systemopentype - 1);
+            UIHelper.SetEnum(SystemEnumIcon, systemopentype - 1);
             string key = string.Format("{0}{1}", "SystemOpenHintInfo_", systemopentype);
             UIHelper.SetText(SystemOpenInfoText, LocalizeManager.Instance.GetMessage(key));
             SystemIconImage.SetNativeSize();
