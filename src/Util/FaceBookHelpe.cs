@@ -42,7 +42,7 @@ namespace Util
             }
             // Falls back to the stored sign-in type when no connected SystemPanel is found. Only
             // the value 1 counts as signed in.
-            return PlayerPrefs.HasKey("SignInType") && PlayerPrefs.GetInt("SignInType", -1) == 1;
+            return PlayerPrefs.HasKey("SignInType") && PlayerPrefs.GetInt("SignInType", -1) == (int)eLoginType.Facebook;
         }
 
         public void FaceBookShare(ShareType inType, MonoBehaviour comp, System.Action inCloseCallback = null)
