@@ -14,10 +14,10 @@ public class VersionTextUI : MonoBehaviour
             TextUI = GetComponent<Text>();
         }
         // Without GameMain the server part is empty, leaving a double space.
-        string text = string.Format("{0} {1} {2} {3}", "Version", VersionInformation.ToString(), ManagerMain.GameMain != null ? ((E_ServerIdx)ManagerMain.GameMain.ServerIndex).ToString() : string.Empty, Application.platform.ToString());       
+        string versionText = string.Format("{0} {1} {2} {3}", "Version", VersionInformation.ToString(), ManagerMain.GameMain != null ? ((E_ServerIdx)ManagerMain.GameMain.ServerIndex).ToString() : string.Empty, Application.platform.ToString());       
         if (TextUI != null)
         {
-            TextUI.text = text;
+            TextUI.text = versionText;
         }
     }
 }
