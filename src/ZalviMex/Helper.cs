@@ -233,13 +233,13 @@ namespace ZalviMex
                 // Member slots at 0 or below are skipped as empty; the leader is always logged.
                 BattleTeamData team= ManagerSave.Player.PvpTeams.CurrentTeam;
                     GALogPvP(ePvpAction.PvpLeader,team.LeaderId.ToString(),0);
-                    List<int> list=team.members;
-                    for(int i=0;i<list.Count;i++)
+                    List<int> members=team.members;
+                    for(int i=0;i<members.Count;i++)
                     {
-                            if(list[i]>0)
+                            if(members[i]>0)
                             {
-                                GALogPvP(ePvpAction.PvpMemeber,list[i].ToString(),0);
-                                unitCharacter character=ManagerSave.Player.FindCharacter(list[i]);
+                                GALogPvP(ePvpAction.PvpMemeber,members[i].ToString(),0);
+                                unitCharacter character=ManagerSave.Player.FindCharacter(members[i]);
                                 if(character!=null)
                                 {
                                     unitEquip equip=character.Equip;
