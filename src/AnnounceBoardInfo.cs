@@ -20,11 +20,11 @@ public class AnnounceBoardInfo : MonoBehaviour {
     /// Reads the data of the instance passed in, not this one. An empty PanelName does nothing,
     /// with no sound played.
     /// </summary>
-    public void onButtonClick(AnnounceBoardInfo data ){
+    public void onButtonClick(AnnounceBoardInfo boardInfo ){
 
-		if( !string.IsNullOrEmpty( data._data.PanelName ) ){
+		if( !string.IsNullOrEmpty( boardInfo._data.PanelName ) ){
             UIAudioHelper.Play(eAudioType.Enter);
-			AnnounceTableData.OnOpenPanel( data._data );
+			AnnounceTableData.OnOpenPanel( boardInfo._data );
 		}
 
     } 
