@@ -75,7 +75,7 @@ namespace UGui
             }
             CurChat = inImageChat;
             CurCoroutine = StartCoroutine(ShowChat(inImageChat));
-            var CharactorName = inImageChat.transform.parent;
+            var ClickedCharactor = inImageChat.transform.parent;
             if (inImageChat.transform.parent.name == "CharSam")
             {
                 //Sam的動畫播放結束後會播放隨機表情，因此這邊要將其動畫切回原本的狀態
@@ -83,9 +83,9 @@ namespace UGui
                 if (Sam.initialSkinName != SamSkinName)
                     ChangeSkin(Sam, SamSkinName);
             }
-            if ((!CharactorsChicked.Contains(CharactorName.name)) && CharactorName.name != "CharPet")
+            if ((!CharactorsChicked.Contains(ClickedCharactor.name)) && ClickedCharactor.name != "CharPet")
             {
-                CharactorsChicked.Add(CharactorName.name);
+                CharactorsChicked.Add(ClickedCharactor.name);
                 //當角色被personage過後，則將其存放到List<>裡面，避免重複出現感謝序列
                 if (CharactorsChicked.Count == (TotalCharactors.Count - 1))
                 {
