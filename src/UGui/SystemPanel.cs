@@ -104,8 +104,8 @@ namespace UGui
                     {
                         if (result.Length >= 6 && result.Length <= 10)
                         {
-                            System.Text.RegularExpressions.Regex RegNotLetterNumber = new System.Text.RegularExpressions.Regex("^[A-Za-z0-9]+$");
-                            if (RegNotLetterNumber.IsMatch(result))
+                            System.Text.RegularExpressions.Regex RegLetterNumberOnly = new System.Text.RegularExpressions.Regex("^[A-Za-z0-9]+$");
+                            if (RegLetterNumberOnly.IsMatch(result))
                             {
                                 string OldPwd = PlayerPrefs.GetString(strSetPasswordPref,string.Empty);
                                 string NewPwd = result;
