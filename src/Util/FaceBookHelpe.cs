@@ -41,7 +41,7 @@ namespace Util
                 return true;
             }
             // Falls back to the stored sign-in type when no connected SystemPanel is found. Only
-            // the value 1 counts as signed in.
+            // the Facebook sign-in type counts as signed in.
             return PlayerPrefs.HasKey("SignInType") && PlayerPrefs.GetInt("SignInType", -1) == (int)eLoginType.Facebook;
         }
 
