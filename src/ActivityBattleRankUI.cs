@@ -35,8 +35,7 @@ public class ActivityBattleRankUI : UnityEngine.MonoBehaviour
 	private ZalviMex.NetworkData.ActivityRankData CurrentActivityRankData;
 
 	/// <summary>
-	/// Page size for each extra ranking request; the call below passes the literal 9 rather than
-	/// this constant.
+	/// Page size for each extra ranking request.
 	/// </summary>
 	public const int RequestSize = 9;
 
@@ -67,12 +66,12 @@ public class ActivityBattleRankUI : UnityEngine.MonoBehaviour
 	{
 		this.CurrentEventId = inEventID;
 		this.RefreshTop3Info(inEventID);
-		int val = this.GetRankingCount(inEventID);
+		int rankingCount = this.GetRankingCount(inEventID);
 		// -1 means no data is cached for this event, so the existing list rows are left as they
 		// are.
-		if (val != -1)
+		if (rankingCount != -1)
 		{
-			this.RankInfos = UGui.GameObjectExtensions.GetComponentsInChildren<UGui.GeneralRankInfo>(this.RankinfoContainer.gameObject, this.RankInfoPrefab, val);
+			this.RankInfos = UGui.GameObjectExtensions.GetComponentsInChildren<UGui.GeneralRankInfo>(this.RankinfoContainer.gameObject, this.RankInfoPrefab, rankingCount);
 			for (int i = 0; i < this.RankInfos.Count; i++)
 			{
 				this.RankInfos[i].RefreshGeneralRankInfo(inEventID, i + 1);
@@ -80,7 +79,7 @@ public class ActivityBattleRankUI : UnityEngine.MonoBehaviour
 		}
 		this.RefreshMyRankData(inEventID);
 		// The empty notice shows when there is no data or the list is empty.
-		UGui.UIHelper.SetActive(this.EmptyInfoText, val <= 0);
+		UGui.UIHelper.SetActive(this.EmptyInfoText, rankingCount <= 0);
 	}
 
 	/// <summary>
@@ -89,13 +88,13 @@ public class ActivityBattleRankUI : UnityEngine.MonoBehaviour
 	private void RefreshMyRankData(int eventid)
 	{
 		ZalviMex.NetworkData.BattleTeamData currentTeam = ManagerSave.Player.PlayerTeams.CurrentTeam;
-		unitCharacter unitCharacter = ManagerSave.Player.FindCharacter(currentTeam.LeaderId);
+		unitCharacter leader = ManagerSave.Player.FindCharacter(currentTeam.LeaderId);
 		UGui.UIHelper.SetText(this.MyRank.NameText, ManagerSave.Player.PlayerName);
-		UGui.UIHelper.SetText(this.MyRank.LvText, string.Format("LV.{0}", unitCharacter.Level));
-		UGui.UIHelper.SetEnum(this.MyRank.PropertyIcon, (int)unitCharacter.Equip.Property, true);
+		UGui.UIHelper.SetText(this.MyRank.LvText, string.Format("LV.{0}", leader.Level));
+		UGui.UIHelper.SetEnum(this.MyRank.PropertyIcon, (int)leader.Equip.Property, true);
 		UGui.UIHelper.SetEnum(this.MyRank.FlagIcons, 2);
-		ManagerBundle.GameBundle.GetSpriteAsync(unitCharacter.Equip.Picture, E_BundleKind.Equips, this.MyRank.EquipIcon, true);
-		ManagerBundle.GameBundle.GetSpriteAsync(unitCharacter.Icon, E_BundleKind.Icon_Characters, this.MyRank.CharacterIcon, true);
+		ManagerBundle.GameBundle.GetSpriteAsync(leader.Equip.Picture, E_BundleKind.Equips, this.MyRank.EquipIcon, true);
+		ManagerBundle.GameBundle.GetSpriteAsync(leader.Icon, E_BundleKind.Icon_Characters, this.MyRank.CharacterIcon, true);
 		UGui.UIHelper.SetActive(this.MyRank.LaurelIcon, false);
 		int count = ManagerSave.Player.MyActivityBattleRankingInfos.Count;
 		for (int i = 0; i < count; i++)
@@ -118,8 +117,7 @@ public class ActivityBattleRankUI : UnityEngine.MonoBehaviour
 					// is.
 					if (this.RankInfos.Count > ManagerSave.Player.MyActivityBattleRankingInfos[i].ActivityBattleRank - 1)
 					{
-						UGui.GeneralRankInfo inIcon = this.RankInfos[ManagerSave.Player.MyActivityBattleRankingInfos[i].ActivityBattleRank - 1];
-						this.SnapToIcon(inIcon);
+						this.SnapToIcon(this.RankInfos[ManagerSave.Player.MyActivityBattleRankingInfos[i].ActivityBattleRank - 1]);
 					}
 				}
 				else
@@ -161,8 +159,8 @@ public class ActivityBattleRankUI : UnityEngine.MonoBehaviour
 		{
 			if (ManagerSave.Player.ActivityRankdataList[i].rank_id == rank_id)
 			{
-				int count2 = ManagerSave.Player.ActivityRankdataList[i].rankdata_list.Count;
-				if (count2 >= 3)
+				int entryCount = ManagerSave.Player.ActivityRankdataList[i].rankdata_list.Count;
+				if (entryCount >= 3)
 				{
 					this.Rank1.gameObject.SetActive(true);
 					this.Rank1.RefreshGeneralRankInfo(rank_id, 1);
@@ -171,14 +169,14 @@ public class ActivityBattleRankUI : UnityEngine.MonoBehaviour
 					this.Rank3.gameObject.SetActive(true);
 					this.Rank3.RefreshGeneralRankInfo(rank_id, 3);
 				}
-				else if (count2 == 2)
+				else if (entryCount == 2)
 				{
 					this.Rank1.gameObject.SetActive(true);
 					this.Rank1.RefreshGeneralRankInfo(rank_id, 1);
 					this.Rank2.gameObject.SetActive(true);
 					this.Rank2.RefreshGeneralRankInfo(rank_id, 2);
 				}
-				else if (count2 == 1)
+				else if (entryCount == 1)
 				{
 					this.Rank1.gameObject.SetActive(true);
 					this.Rank1.RefreshGeneralRankInfo(rank_id, 1);
@@ -194,20 +192,20 @@ public class ActivityBattleRankUI : UnityEngine.MonoBehaviour
 	/// </summary>
 	public void SnapToIcon(UGui.GeneralRankInfo inIcon)
 	{
-		int num = this.RankInfos.FindIndex((UGui.GeneralRankInfo x) => x == inIcon);
-		if (num < 0)
+		int iconIndex = this.RankInfos.FindIndex((UGui.GeneralRankInfo x) => x == inIcon);
+		if (iconIndex < 0)
 		{
 			return;
 		}
-		int num2 = 3;
-		int num3 = this.RankInfos.Count - num2 - 1;
-		if (num <= num2 || num3 <= 0)
+		int rowsAbove = 3;
+		int scrollRowCount = this.RankInfos.Count - rowsAbove - 1;
+		if (iconIndex <= rowsAbove || scrollRowCount <= 0)
 		{
 			this.Scroll.verticalNormalizedPosition = 1f;
 		}
 		else
 		{
-			this.Scroll.verticalNormalizedPosition = 1f - (float)(num - num2) / (float)num3;
+			this.Scroll.verticalNormalizedPosition = 1f - (float)(iconIndex - rowsAbove) / scrollRowCount;
 		}
 	}
 
@@ -244,7 +242,7 @@ public class ActivityBattleRankUI : UnityEngine.MonoBehaviour
 			return;
 		}
 		this.IsRequesting = true;
-		ManagerConnect.ActivityRankingInfo.GetActivityRankingTop(this.CurrentEventId, inStart, 9, delegate(bool inResult, bool inIsMaxCount)
+		ManagerConnect.ActivityRankingInfo.GetActivityRankingTop(this.CurrentEventId, inStart, RequestSize, delegate(bool inResult, bool inIsMaxCount)
 		{
 			if (inResult)
 			{
