@@ -31,11 +31,11 @@ public class PvpTeamPanel : BaseZalviMexPanel
 
 	protected override void OnPageShow(int inPageIndex)
 	{
-		ECharacterInfoPage eCharacterInfoPage = (ECharacterInfoPage)inPageIndex;
-		UIHelper.SetActive(this.CharacterPage, eCharacterInfoPage == ECharacterInfoPage.Character);
-		UIHelper.SetActive(this.BattleTeamPage, eCharacterInfoPage == ECharacterInfoPage.TeamUp);
-		UIHelper.SetActive(this.FragmentPage, eCharacterInfoPage == ECharacterInfoPage.Fragment);
-		switch (eCharacterInfoPage)
+		ECharacterInfoPage page = (ECharacterInfoPage)inPageIndex;
+		UIHelper.SetActive(this.CharacterPage, page == ECharacterInfoPage.Character);
+		UIHelper.SetActive(this.BattleTeamPage, page == ECharacterInfoPage.TeamUp);
+		UIHelper.SetActive(this.FragmentPage, page == ECharacterInfoPage.Fragment);
+		switch (page)
 		{
 		case ECharacterInfoPage.Character:
 			this.CharacterPage.Refresh(base.PanelCanvas);
@@ -47,7 +47,7 @@ public class PvpTeamPanel : BaseZalviMexPanel
 			this.FragmentPage.Refresh();
 			break;
 		}
-		this.Currentpage = eCharacterInfoPage;
+		this.Currentpage = page;
 	}
 
 	public override void AfterOpen()
@@ -58,8 +58,8 @@ public class PvpTeamPanel : BaseZalviMexPanel
 		{
 			// Page button 2 is the fragment page. It is switched off and disabled while that
 			// system is locked.
-			this.MainBoardUi.PageButtons[2].Toggle(false);
-			this.MainBoardUi.PageButtons[2].ButtonPage.interactable = false;
+			this.MainBoardUi.PageButtons[(int)ECharacterInfoPage.Fragment].Toggle(false);
+			this.MainBoardUi.PageButtons[(int)ECharacterInfoPage.Fragment].ButtonPage.interactable = false;
 		}
 	}
 
@@ -80,7 +80,7 @@ public class PvpTeamPanel : BaseZalviMexPanel
 
 	public void OnRenewCharacterFragment()
 	{
-		this.MainBoardUi.PageButtons[2].SetPageButtonHintActive(ManagerSave.Player.CharacterFragmentUseable);
+		this.MainBoardUi.PageButtons[(int)ECharacterInfoPage.Fragment].SetPageButtonHintActive(ManagerSave.Player.CharacterFragmentUseable);
 	}
 
 	public void SetTeamFocus(int inIdx)
