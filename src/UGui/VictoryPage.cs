@@ -56,7 +56,7 @@ namespace UGui
 		int WaitShowCount = 0;
 		bool IsWaitPerform;
 		bool CanExit;
-		Coroutine tempEnum;
+		Coroutine PerformCoroutine;
 
 		bool[] TempStar;
 		int TotalStar;
@@ -71,7 +71,7 @@ namespace UGui
 			BattleEndCharData = null;
 			CharList = null;
 			NewStarIndexList = null;
-			tempEnum = null;
+			PerformCoroutine = null;
 		}
 
 		/// <summary>
@@ -109,7 +109,7 @@ namespace UGui
 			UIHelper.SetActive(VfxReward, false);
 			UIHelper.SetActive(VFXFirework, false);
 
-			tempEnum = StartCoroutine(ProcessPerform());
+			PerformCoroutine = StartCoroutine(ProcessPerform());
 		}
 
 		/// <summary>
@@ -223,9 +223,9 @@ namespace UGui
 			// Those completions drive OnShowExpComplete, which sets CanExit for the second press.
 			if (IsWaitPerform)
 			{
-				if (tempEnum != null)
+				if (PerformCoroutine != null)
 				{
-					StopCoroutine(tempEnum);
+					StopCoroutine(PerformCoroutine);
 				}
 
 				for (int i = 0; i < FighterIcon.Count; i++)
@@ -325,15 +325,15 @@ namespace UGui
                 return;
             }
 
-			CreativeNum = inJson.GetIntValue(new string[]{ "player_creative_point" } ); //戰鬥結束後玩家可獲得創作點
-			CrystalNum = inJson.GetIntValue(new string[]{ "starreward" } );          //戰鬥結束後玩家可獲得鑽石
-			CoinNum = inJson.GetIntValue(new string[]{ "coin" } );                          //戰鬥結束後玩家可獲得金幣
+			CreativeNum = inJson.GetIntValue("player_creative_point"); //戰鬥結束後玩家可獲得創作點
+			CrystalNum = inJson.GetIntValue("starreward");          //戰鬥結束後玩家可獲得鑽石
+			CoinNum = inJson.GetIntValue("coin");                          //戰鬥結束後玩家可獲得金幣
 			if (inJson.HasField("characters")) 
 			{
-				JSONObject jsonObject = inJson["characters"];
-				for (int i = 0; i < jsonObject.Count; i++) 
+				JSONObject characters = inJson["characters"];
+				for (int i = 0; i < characters.Count; i++) 
 				{
-					BattleEndCharacterData getData = Util.JsonHelper.JSONObjectToObject<BattleEndCharacterData>(jsonObject[i]);
+					BattleEndCharacterData getData = Util.JsonHelper.JSONObjectToObject<BattleEndCharacterData>(characters[i]);
 					BattleEndCharData.Add(getData);
 					// Entries with character_id of zero or less go into BattleEndCharData but not
 					// into CharList. From that point on, the two lists can differ in length and
