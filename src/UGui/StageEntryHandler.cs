@@ -62,13 +62,13 @@ namespace UGui {
                     if (mission.ID == EventData.MarkFinishedMissionID &&
                         mission.Step == 1)
                     {
-                        UIHelper.SetEnum(ImageType,(int)2);
+                        UIHelper.SetEnum(ImageType,2);
                         IsPreMissionDone = true;
                     }                                                           
                 }
                 if(IsPreMissionDone == false)
                 {
-                    UIHelper.SetEnum(ImageType, (int)1);
+                    UIHelper.SetEnum(ImageType, 1);
                 }
                 BossStageEntry.SetBossStage();
                 BossStageEntry.Refresh(EventData);
