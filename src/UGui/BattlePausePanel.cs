@@ -64,14 +64,14 @@ namespace UGui
 
             MyBattleMode = GameObject.FindObjectOfType<GameBattleMode>();
             Callback = inCallback;
-            int InBattleID = ManagerTempInfo.Temp.NewBattleCache.BattleID;
-            eBattleDifficulty InBattleDifficulty = ManagerTempInfo.Temp.NewBattleCache.Difficulty;
+            int battleId = ManagerTempInfo.Temp.NewBattleCache.BattleID;
+            eBattleDifficulty difficulty = ManagerTempInfo.Temp.NewBattleCache.Difficulty;
 
-            var battle = ManagerData.GameData.GetNewBattleInfo(InBattleID, InBattleDifficulty);
+            var battle = ManagerData.GameData.GetNewBattleInfo(battleId, difficulty);
             // A disabled battle leaves the panel unfilled and time still running.
             if (!battle.Enable)
             {
-                Debug.LogError("BattlePausePanel refresh failed by given ID: " + InBattleID + InBattleDifficulty);
+                Debug.LogError("BattlePausePanel refresh failed by given ID: " + battleId + difficulty);
                 return;
             }
 
