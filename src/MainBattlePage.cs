@@ -36,8 +36,7 @@ public class MainBattlePage : MonoBehaviour
 
 			_charpterEventList = new List<baseEvent>();
 
-			int chapterCount = 1;
-			chapterCount = ManagerData.GameData.GetMainBattleEventMaxChapterIndex();
+			int chapterCount = ManagerData.GameData.GetMainBattleEventMaxChapterIndex();
 			for (int i = 0; i < chapterCount; i++)
 			{
 				baseEvent firstEvent = ManagerData.GameData.GetMainBattleEventsByChapterAndStage(i + 1, 1);
