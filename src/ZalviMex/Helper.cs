@@ -100,8 +100,8 @@ namespace UGui
         #endregion
         #region Show Buy Messge Box
         //購買
-        //inEnougthStr 水晶足夠用
-        //inNotEnougthStr 水晶不足
+        //strEnougth 水晶足夠用
+        //strNotEnougth 水晶不足
         public static void ShowCrystalConfirm(string strEnougth, string strNotEnougth, int inCrystal, Action<bool> callback)
         {
             // Having exactly inCrystal counts as enough; only a strictly lower balance shows the
